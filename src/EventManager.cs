@@ -1,0 +1,12 @@
+using UnityEngine;
+using UnityEngine.UI;
+using UnityEngine.EventSystems;
+
+
+public class EventManager : Singleton<EventManager>
+{
+
+	public EventManager()
+    {
+    }
+}

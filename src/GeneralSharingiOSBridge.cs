@@ -1,0 +1,9 @@
+using UnityEngine;
+
+/// <summary>
+/// Empty: declares no fields or methods, so instances carry no state.
+/// </summary>
+public class GeneralSharingiOSBridge{
+
+   
+}

@@ -1,0 +1,24 @@
+using UnityEngine;
+
+/// <summary>
+/// Plain item record; the constructor copies each argument unchanged, with no checks.
+/// </summary>
+public class ItemType
+{  /** 인덱스*/
+    public int m_itemIndex;
+    public string m_name;
+    public int m_dur;
+    public int m_apper;
+    public int m_score;
+    public int m_apply;
+
+    public ItemType(int index, string name, int dur, int apper, int score, int apply)
+    {
+        m_itemIndex = index;
+        m_name = name;
+        m_dur = dur;
+        m_apper = apper;
+        m_score = score;
+        m_apply = apply;
+    }
+}
