@@ -494,6 +494,7 @@ public class AppData : Singleton<AppData> {
 		if (firstStart == 0)
         {
 			m_gem = GEM_START;
+			PlayerPrefs.SetInt("GEM", m_gem);
 			PlayerPrefs.SetInt("FIRST_START", 1);
 		}
 

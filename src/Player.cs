@@ -134,9 +134,9 @@ public class Player : MonoBehaviour {
 		// A diagonal swipe keeps only its larger axis: (0.8, 0.6) rounds to (1, 1) and becomes (1,
 		// 0). Equal axes cancel the move.
 		if((roundX == 1 && roundY == 1) || (roundX == -1 && roundY == 1) || (roundX == -1 && roundY == -1) || (roundX == 1 && roundY == -1)) {
-			if(xx > yy) {
+			if(Mathf.Abs(xx) > Mathf.Abs(yy)) {
 				roundY = 0;
-			} else if(xx < yy) {
+			} else if(Mathf.Abs(xx) < Mathf.Abs(yy)) {
 				roundX = 0;
 			} else {
 				roundY = 0;

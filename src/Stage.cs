@@ -396,6 +396,7 @@ public class Stage : MonoBehaviour {
     // 젬
     int nGem = m_appData.GetGem ();
     this.UpdateGem ();
+    this.UpdateSumGem ();
 
     // 스코어
     this.UpdateScore ();
@@ -1056,6 +1057,7 @@ public class Stage : MonoBehaviour {
   }
 
   private void GameEnd () {
+    m_appData.ReSetEarnGem ();
     SetState (3);
   }
 
