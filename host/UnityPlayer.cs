@@ -51,7 +51,7 @@ public static class UnityPlayer {
 			break;
 		case "back":
 			StandIn.HoldKey(KeyCode.Escape);
-			StandIn.Frame();
+			Wait(0.1f);
 			break;
 		case "wait":
 			Wait(words.Length > 1 ? float.Parse(words[1], System.Globalization.CultureInfo.InvariantCulture) : 1f);

@@ -3,15 +3,21 @@ using UnityEngine.UI;
 using Xunit;
 
 public class LaunchTests {
+	// Job 1: the Intro scene picks the logo by language and loads the sounds, then the title shows.
 	[Fact]
-	public void LaunchShowsTheTitleWithTheFirstGemsAndTheTutorial() {
-		Play.Boot();
+	public void LaunchPicksTheLogoThenShowsTheTitleWithTheFirstGemsAndTheTutorial() {
+		Play.Boot(null, SystemLanguage.Korean, 1, 0);
+		StandIn.Frame();
+		StandIn.Frame();
+		Assert.Equal("logo_ko", GameObject.Find("Logo").GetComponent<Image>().sprite.name);
+		Play.Wait(0.5f);
 		string screen = Play.Screen;
 		Assert.Contains("Version: Ver.1.0", screen);
 		Assert.Contains("BestScore: 0", screen);
 		Assert.Contains("GemSum: X 250", screen);
 		Assert.True(Play.Stage.m_tuturialPanel.activeSelf);
 		Assert.Contains("sound: bgm_title", screen);
+		Assert.Equal(23, Singleton<SoundManager>.Instance.gameObject.GetComponentsInChildren<AudioSource>().Length);
 		Assert.Contains("[Analytics] first time experience F_Logo", Play.Log.ToString());
 		Play.NoErrors();
 	}

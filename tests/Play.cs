@@ -9,12 +9,14 @@ static class Play {
 	public static StringWriter Log;
 	public static string Dir;
 
-	// A first launch in a new data folder, or a relaunch in the given one.
-	public static void Boot(string dir = null, SystemLanguage language = SystemLanguage.English, int seed = 1) {
+	// A first launch in a new data folder, or a relaunch in the given one, up to the title
+	// (or, with seconds 0, only asked for).
+	public static void Boot(string dir = null, SystemLanguage language = SystemLanguage.English, int seed = 1, float seconds = 0.5f) {
 		Dir = dir ?? Directory.CreateTempSubdirectory("game").FullName;
 		Log = new StringWriter();
 		System.Console.SetError(Log);
-		UnityPlayer.Boot(Dir, language, seed);
+		UnityPlayer.Launch(Dir, language, seed);
+		UnityPlayer.Wait(seconds);
 	}
 
 	// The title with the tutorial closed, then a game started without enemies unless asked for.
