@@ -8,8 +8,9 @@ public class LaunchTests {
 	public void LaunchPicksTheLogoThenShowsTheTitleWithTheFirstGemsAndTheTutorial() {
 		Play.Boot(null, SystemLanguage.Korean, 1, 0);
 		StandIn.Frame();
+		Image logo = GameObject.Find("Logo").GetComponent<Image>();
 		StandIn.Frame();
-		Assert.Equal("logo_ko", GameObject.Find("Logo").GetComponent<Image>().sprite.name);
+		Assert.Equal("logo_ko", logo.sprite.name);
 		Play.Wait(0.5f);
 		string screen = Play.Screen;
 		Assert.Contains("Version: Ver.1.0", screen);
