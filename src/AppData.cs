@@ -1143,6 +1143,7 @@ public class AppData : Singleton<AppData> {
 		if ( m_adMobCount > ADMOB_COUNT)
         {
 			m_adMobCount = 0;
+			PlayerPrefs.SetInt("ADMOB", m_adMobCount);
 			AdMobManager pop = Camera.main.GetComponent<AdMobManager>();
 			if (pop.interstitial.IsLoaded())
 			{

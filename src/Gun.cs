@@ -23,6 +23,9 @@ public class Gun : MonoBehaviour {
 		m_appData = Singleton<AppData>.Instance;	
 	}
 	void Start () {
+		// A restart replaces the firing and the timer of an earlier start.
+		CancelInvoke();
+		if (m_bulletCoroutine != null) StopCoroutine(m_bulletCoroutine);
 		m_itemBoard = GameObject.FindGameObjectWithTag("ITEM_BOARD").transform;
         // Duration in seconds is item type 4's m_dur plus m_itemPlus; for example 5 + 2 fires for
         // 7 seconds.

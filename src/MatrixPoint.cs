@@ -339,6 +339,9 @@ public class MatrixPoint : MonoBehaviour
         sr.color = new Color32(255, 255, 255, 255);
         BoardSetColor(new Color32(255, 255, 255, 255));
 
+        // m_show is cleared first, so the neighbours' checks below count this point as gone.
+        m_show = false;
+
         if (topLine != null)
         {
             topLine.gameObject.SetActive(false);
@@ -368,9 +371,6 @@ public class MatrixPoint : MonoBehaviour
             elR.Delete();
         }
 
-        // m_show is cleared before the area check and the neighbour checks above read it only
-        // through GetIsShow of other points.
-        m_show = false;
         CheckDisapperArea();
         FirstMakePoint();
         Singleton<SoundManager>.Instance.playOneShot("EFFECT", "eff_map");
