@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.IO;
-using System.Reflection;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
@@ -71,7 +70,8 @@ public class HelperTests {
 		string file = Path.Combine(Play.Dir, "image.png");
 		File.WriteAllBytes(file, new byte[] { 1, 2, 3 });
 		Texture2D tex = AppData.loadImage(new Vector2(4, 4), file);
-		Assert.Equal(new byte[] { 1, 2, 3 }, typeof(Texture2D).GetField("m_bytes", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(tex));
+		Assert.Equal(FilterMode.Trilinear, tex.filterMode);
+		Assert.Throws<FileNotFoundException>(() => AppData.loadImage(new Vector2(4, 4), file + ".missing"));
 		Assert.Equal("SUCCESS", OpCode.getResultMessage(OpCode.SUCCESS));
 		Assert.Equal("ERROR_LOGIN", OpCode.getResultMessage(OpCode.JOB_LOGIN));
 		Assert.Equal("", OpCode.getResultMessage(999));
