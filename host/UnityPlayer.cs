@@ -50,8 +50,7 @@ public static class UnityPlayer {
 			}
 			break;
 		case "back":
-			StandIn.HoldKey(KeyCode.Escape);
-			Wait(0.1f);
+			Back();
 			break;
 		case "wait":
 			Wait(words.Length > 1 ? float.Parse(words[1], System.Globalization.CultureInfo.InvariantCulture) : 1f);
@@ -75,6 +74,12 @@ public static class UnityPlayer {
 			}
 		}
 		return false;
+	}
+
+	// The Android back key held for one frame, then a tenth of a second.
+	public static void Back() {
+		StandIn.HoldKey(KeyCode.Escape);
+		Wait(0.1f);
 	}
 
 	// A finger put down at the screen's centre and lifted 200 pixels away, then the time of a step.
@@ -157,13 +162,16 @@ public static class UnityPlayer {
 		sb.AppendLine("+" + new string('-', w) + "+");
 	}
 
-	// The grid cell nearest to an object placed in the stage's space.
+	// The grid cell nearest to a position in the stage's space.
+	public static (int, int) Cell(Vector3 localPosition) {
+		AppData app = Singleton<AppData>.Instance;
+		return (Mathf.RoundToInt((localPosition.x - app.GetStartPointX()) / app.GetScale()),
+			Mathf.RoundToInt((-localPosition.y - app.GetStartPointY()) / app.GetScale()));
+	}
+
 	static void Mark(char[,] cells, Component c, char mark) {
 		if (c == null) return;
-		AppData app = Singleton<AppData>.Instance;
-		Vector3 lp = c.transform.localPosition;
-		int x = Mathf.RoundToInt((lp.x - app.GetStartPointX()) / app.GetScale());
-		int y = Mathf.RoundToInt((-lp.y - app.GetStartPointY()) / app.GetScale());
+		var (x, y) = Cell(c.transform.localPosition);
 		if (x >= 0 && y >= 0 && x < cells.GetLength(0) && y < cells.GetLength(1)) cells[x, y] = mark;
 	}
 }

@@ -140,7 +140,7 @@ public class MenuTests {
 		Play.Boot();
 		Play.StartGame();
 		Play.App.SetScore(987654);
-		Die();
+		Play.Die();
 		Play.Tap("NoThanks");
 		Play.Tap("ResultClose");
 		Play.Tap("Ranking");
@@ -158,7 +158,7 @@ public class MenuTests {
 		Play.Tap("Facebook");
 		Assert.Contains("[WebView] loading " + Constant.FACEBOOK_PAGE, Play.Log.ToString());
 		AssertSound("btn_sound_on", 0);
-		Back();
+		UnityPlayer.Back();
 		Assert.Contains("[WebView] closed", Play.Log.ToString());
 		AssertSound("btn_sound_on", 1);
 		Assert.False(Play.Stage.m_exitPop.gameObject.activeSelf);
@@ -212,7 +212,7 @@ public class MenuTests {
 	public void BackOnTheTitleOffersExitAndYesEndsTheProgram() {
 		Play.Boot();
 		Play.Tap("TutorialClose");
-		Back();
+		UnityPlayer.Back();
 		Assert.Contains("ExitMessage: Are you sure you want to quit?", Play.Screen);
 		Play.Tap("ExitNo");
 		Assert.False(Play.Stage.m_exitPop.gameObject.activeSelf);
@@ -271,7 +271,7 @@ public class MenuTests {
 		Play.Tap("Sound");
 		Play.StartGame();
 		Play.App.SetScore(30);
-		Die();
+		Play.Die();
 		Play.Tap("NoThanks");
 		Play.Tap("ResultClose");
 		Visit();
@@ -345,7 +345,7 @@ public class MenuTests {
 		Play.Boot();
 		Play.StartGame();
 		Play.Stage.SetEarnGem(7);
-		Die();
+		Play.Die();
 		Play.Tap("NoThanks");
 		string screen = Play.Screen;
 		int bonus = int.Parse(Regex.Match(screen, "BonusRate: X(\\d+)").Groups[1].Value);
@@ -402,16 +402,6 @@ public class MenuTests {
 	static GhostCell Ghost(int index) { return (GhostCell)Play.App.m_buyItemArr[index]; }
 	static ShopPanel Shop() { return Play.Stage.m_shopPanel.GetComponent<ShopPanel>(); }
 	static int Count(string text) { return Regex.Matches(Play.Log.ToString(), Regex.Escape(text)).Count; }
-
-	static void Back() {
-		StandIn.HoldKey(KeyCode.Escape);
-		Play.Wait(0.1f);
-	}
-
-	static void Die() {
-		Play.Stage.GetPlayer().DeathProcess();
-		Play.Wait(1.5f);
-	}
 
 	static void Visit() {
 		Play.Tap("Start");

@@ -34,6 +34,12 @@ static class Play {
 	public static void Swipe(string dir) { Assert.True(UnityPlayer.Swipe(dir)); }
 	public static void Wait(float seconds) { UnityPlayer.Wait(seconds); }
 
+	// The player dies, and the death effect plays out.
+	public static void Die() {
+		Stage.GetPlayer().DeathProcess();
+		Wait(1.5f);
+	}
+
 	// No exception was caught and logged by the engine.
 	public static void NoErrors() { Assert.DoesNotContain("Error:", Log.ToString()); }
 }

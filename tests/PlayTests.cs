@@ -1,5 +1,4 @@
 using System.Linq;
-using System.Text;
 using UnityEngine;
 using Xunit;
 
@@ -45,11 +44,6 @@ public class PlayTests {
 	}
 
 	static bool Near(Vector3 a, Vector3 b) { return Vector3.Distance(a, b) < 0.01f; }
-
-	static void Die() {
-		P.DeathProcess();
-		Play.Wait(1.2f);
-	}
 
 	// Job 3: a game starts on the 5x8 board with the player on a free point, the item apart, score 0.
 	[Fact]
@@ -290,7 +284,7 @@ public class PlayTests {
 	public void GemContinueBringsThePlayerBackOnceThenResults() {
 		Play.Boot();
 		Play.StartGame();
-		Die();
+		Play.Die();
 		Assert.Contains("ContinueGems: 250 + 0", Play.Screen);
 		Play.Tap("GemContinue");
 		Play.Tap("Yes");
@@ -301,7 +295,7 @@ public class PlayTests {
 		Assert.True(P.gameObject.activeSelf);
 		Assert.True(P.m_sawObject.activeSelf);
 		Assert.Contains("[Analytics] retention R_Gem_Continue", Play.Log.ToString());
-		Die();
+		Play.Die();
 		Assert.Equal(5, Play.App.GetState());
 		Assert.False(S.m_continuePanel.activeSelf);
 		Assert.True(S.m_resultPanel.activeSelf);
@@ -314,7 +308,7 @@ public class PlayTests {
 		Play.Boot();
 		Play.StartGame();
 		S.SetGem(-210);
-		Die();
+		Play.Die();
 		Play.Tap("GemContinue");
 		Assert.Contains("PopupTitle: CONFIRM", Play.Screen);
 		Play.Tap("Yes");
@@ -326,7 +320,7 @@ public class PlayTests {
 		Assert.True(S.m_resultPanel.activeSelf);
 		Play.Tap("ResultClose");
 		Play.StartGame();
-		Die();
+		Play.Die();
 		Play.Tap("AdContinue");
 		Play.Tap("Yes");
 		Assert.Contains("[Ads] rewardedVideo ad played to the end", Play.Log.ToString());
@@ -343,7 +337,7 @@ public class PlayTests {
 		Play.StartGame();
 		Play.App.SetScore(123);
 		S.SetEarnGem(4);
-		Die();
+		Play.Die();
 		Play.Tap("NoThanks");
 		string screen = Play.Screen;
 		Assert.Contains("ResultScore: 123", screen);
@@ -382,7 +376,7 @@ public class PlayTests {
 		Assert.NotEmpty(S.m_elctricLineBoard.GetComponentsInChildren<ElectricLine>());
 		MatrixPoint old = S.m_matrix.m_matrixArr[0];
 		Destination des = S.GetDestination();
-		Die();
+		Play.Die();
 		Play.Tap("NoThanks");
 		Play.Tap("ResultClose");
 		Assert.Equal(0, Play.App.GetState());
@@ -401,7 +395,7 @@ public class PlayTests {
 		Assert.Equal(40, Shown);
 		Play.App.SetEnermyCount(-1);
 		Play.Tap("Start");
-		Die();
+		Play.Die();
 		Assert.Equal(2, Play.App.GetState());
 		Assert.True(S.m_continuePanel.activeSelf);
 		Play.NoErrors();
@@ -423,7 +417,7 @@ public class PlayTests {
 		Assert.False(S.m_pausePanel.activeSelf);
 		Assert.Equal(1f, Time.timeScale);
 		Assert.Equal(1, Play.App.GetState());
-		UnityPlayer.Command("back", new StringBuilder());
+		UnityPlayer.Back();
 		Assert.Equal(4, Play.App.GetState());
 		Assert.True(S.m_pausePanel.activeSelf);
 		Play.Tap("Leave");

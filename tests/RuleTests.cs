@@ -9,6 +9,14 @@ public class RuleTests {
 	static MatrixPoint At(int x, int y) { return M.m_matrixArr.Find(p => p.m_indexX == x && p.m_indexY == y); }
 	static bool On(params GameObject[] objs) { return objs.All(o => o.activeSelf); }
 
+	// The objects are all still on `on` seconds from now and all off by `off`.
+	static void OnUntil(float on, float off, params GameObject[] objs) {
+		Play.Wait(on);
+		Assert.True(On(objs));
+		Play.Wait(off - on);
+		Assert.False(objs.Any(o => o.activeSelf));
+	}
+
 	// Puts the player of a started game on point (x, y).
 	static Player PlaceAt(int x, int y) {
 		Player p = S.GetPlayer();
@@ -156,23 +164,14 @@ public class RuleTests {
 	public void GhostSkillsLengthenGunSawAndLasers() {
 		Player p = StartWithGhost(2);
 		p.GunActive();
-		Play.Wait(5.5f);
-		Assert.True(p.m_gunObject.activeSelf);
-		Play.Wait(1f);
-		Assert.False(p.m_gunObject.activeSelf);
+		OnUntil(5.5f, 6.5f, p.m_gunObject);
 		p = StartWithGhost(3);
 		p.SawActive();
-		Play.Wait(5.5f);
-		Assert.True(p.m_sawObject.activeSelf);
-		Play.Wait(1f);
-		Assert.False(p.m_sawObject.activeSelf);
+		OnUntil(5.5f, 6.5f, p.m_sawObject);
 		p = StartWithGhost(5);
 		p.PLaserActive();
 		p.LLaserActive();
-		Play.Wait(5.3f);
-		Assert.True(On(p.m_laser_pPObject, p.m_laser_lObject));
-		Play.Wait(0.6f);
-		Assert.False(p.m_laser_pPObject.activeSelf || p.m_laser_lObject.activeSelf);
+		OnUntil(5.3f, 5.9f, p.m_laser_pPObject, p.m_laser_lObject);
 	}
 
 	// Enermy: kinds by score band (<=300 kind 1, <=600 kinds 1-2, <=900 kinds 1-3, above that kind 4 too).
@@ -204,11 +203,9 @@ public class RuleTests {
 		Enermy e;
 		while ((e = NewEnemy()).m_enermyType != 4) { e.gameObject.SetActive(false); Object.Destroy(e.gameObject); }
 		Play.Wait(0.1f);
-		AppData app = Play.App;
 		List<(int, int)> path = new List<(int, int)>();
 		for (int i = 0; i < 300 && e != null && p.gameObject.activeSelf; i++) {
-			Vector3 lp = e.transform.localPosition;
-			var cell = (Mathf.RoundToInt((lp.x - app.GetStartPointX()) / app.GetScale()), Mathf.RoundToInt((-lp.y - app.GetStartPointY()) / app.GetScale()));
+			var cell = UnityPlayer.Cell(e.transform.localPosition);
 			if (path.Count == 0 || path[path.Count - 1] != cell) path.Add(cell);
 			StandIn.Frame();
 		}
