@@ -18,6 +18,13 @@ static class Build {
 		return Place(go, parent, tag, active);
 	}
 
+	// A panel or popup: it lies over the whole screen and takes the taps meant for what is drawn before it.
+	public static GameObject Panel(string name, Transform parent = null, string tag = null, bool active = true) {
+		GameObject go = Ui(name, parent, tag, active);
+		go.AddComponent<Cover>();
+		return go;
+	}
+
 	static GameObject Place(GameObject go, Transform parent, string tag, bool active) {
 		if (tag != null) go.tag = tag;
 		if (parent != null) go.transform.SetParent(parent, false);
@@ -101,4 +108,8 @@ static class Build {
 	static void Set(object o, string field, object value) {
 		o.GetType().GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).SetValue(o, value);
 	}
+}
+
+// The full-screen background of a panel or popup, which catches the taps under it.
+public class Cover : MonoBehaviour {
 }

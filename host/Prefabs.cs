@@ -176,7 +176,7 @@ static class Prefabs {
 		});
 
 		StandIn.RegisterPrefab("NormalPopup", () => {
-			GameObject go = Build.Ui("NormalPopup", null, "nomalpop");
+			GameObject go = Build.Panel("NormalPopup", null, "nomalpop");
 			NormalPopup p = go.AddComponent<NormalPopup>();
 			p.m_animator = go.AddComponent<Animator>();
 			p.m_title = Build.Label("PopupTitle", go.transform);
@@ -190,7 +190,7 @@ static class Prefabs {
 			return go;
 		}, "Prefabs/NormalPopup");
 		StandIn.RegisterPrefab("StackPopup", () => {
-			GameObject go = Build.Ui("StackPopup");
+			GameObject go = Build.Panel("StackPopup");
 			GameObject body = Build.Ui("Popup", go.transform);
 			StackPopup p = body.AddComponent<StackPopup>();
 			p.m_animator = Build.Anim(body, "back", 0.3f, "delete");
@@ -205,7 +205,7 @@ static class Prefabs {
 			return go;
 		}, "Prefabs/StackPopup");
 		StandIn.RegisterPrefab("Progress_Circle", () => {
-			GameObject go = Build.Ui("Progress_Circle");
+			GameObject go = Build.Panel("Progress_Circle");
 			go.AddComponent<Image>().sprite = Build.Art("progress_circle");
 			return go;
 		}, "Prefabs/Progress_Circle");

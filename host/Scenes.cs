@@ -50,7 +50,7 @@ static class Scenes {
 		stage.m_effectBoard = Build.Go("EffectBoard", stageObj.transform);
 		stage.m_itemBoard = Build.Go("ItemBoard", null, "ITEM_BOARD");
 
-		GameObject bg = Build.Go("Background");
+		GameObject bg = Build.Go("Background", stageObj.transform);
 		Rolling rolling = bg.AddComponent<Rolling>();
 		rolling.m_rotateImg = Build.Go("RotateImg", bg.transform).transform;
 		rolling.m_rotateImg.gameObject.AddComponent<SpriteRenderer>();
@@ -75,7 +75,7 @@ static class Scenes {
 		Build.Btn("Pause", hud.transform, () => stage.SetPausePanel(true));
 		Build.Ui("TouchController", hud.transform).AddComponent<TouchController>().m_stage = stage;
 
-		GameObject menu = Build.Ui("MenuPanel", c);
+		GameObject menu = Build.Panel("MenuPanel", c);
 		stage.m_menuPanel = menu;
 		stage.m_verText = Build.Label("Version", menu.transform);
 		stage.m_bestScore = Build.Label("BestScore", menu.transform, "0");
@@ -89,13 +89,13 @@ static class Scenes {
 		stage.m_nodadBtn = Build.Btn("NoAds", menu.transform, stage.OpenNoAd);
 		Build.Btn("Restore", menu.transform, () => stage.BuyGem("Restore"));
 
-		GameObject pause = Build.Ui("PausePanel", c, null, false);
+		GameObject pause = Build.Panel("PausePanel", c, null, false);
 		stage.m_pausePanel = pause;
 		Build.Btn("Resume", pause.transform, stage.PauseContinue);
 		Build.Btn("Leave", pause.transform, stage.GameExit);
 		stage.m_SoundPause = Build.Btn("Sound", pause.transform, stage.SetSound).GetComponent<Image>();
 
-		GameObject cont = Build.Ui("ContinuePanel", c, null, false);
+		GameObject cont = Build.Panel("ContinuePanel", c, null, false);
 		stage.m_continuePanel = cont;
 		ContinuePanel cp = cont.AddComponent<ContinuePanel>();
 		cp.m_continueScoreText = Build.Label("ContinueScore", cont.transform);
@@ -105,7 +105,7 @@ static class Scenes {
 		Build.Btn("AdContinue", cont.transform, stage.AdContinue);
 		Build.Btn("NoThanks", cont.transform, stage.ContinueClose);
 
-		GameObject result = Build.Ui("ResultPanel", c, null, false);
+		GameObject result = Build.Panel("ResultPanel", c, null, false);
 		stage.m_resultPanel = result;
 		ResultPanel rp = result.AddComponent<ResultPanel>();
 		rp.m_stage = stage;
@@ -119,13 +119,13 @@ static class Scenes {
 
 		Shop(stage, c);
 
-		GameObject tutorial = Build.Ui("TutorialPanel", c);
+		GameObject tutorial = Build.Panel("TutorialPanel", c);
 		stage.m_tuturialPanel = tutorial;
 		Build.Label("TutorialText", tutorial.transform, "Swipe to move from point to point. Take items, avoid the enemies.");
 		Build.Btn("TutorialClose", tutorial.transform, () => stage.CloseTuturial(false));
 		Build.Btn("TutorialNever", tutorial.transform, () => stage.CloseTuturial(true));
 
-		GameObject thank = Build.Ui("ThankPopup", c, null, false);
+		GameObject thank = Build.Panel("ThankPopup", c, null, false);
 		stage.m_thankPupupPanel = thank;
 		ThankPopup tp = thank.AddComponent<ThankPopup>();
 		tp.m_titleText = Build.Label("ThankTitle", thank.transform, "감사합니다");
@@ -137,7 +137,7 @@ static class Scenes {
 		Build.Btn("Later", thank.transform, tp.Later);
 		Build.Btn("NoRate", thank.transform, tp.NoRate);
 
-		GameObject exit = Build.Ui("ExitPop", c, null, false);
+		GameObject exit = Build.Panel("ExitPop", c, null, false);
 		ExitPop ep = exit.AddComponent<ExitPop>();
 		stage.m_exitPop = ep;
 		ep.m_message = Build.Label("ExitMessage", exit.transform);
@@ -146,7 +146,7 @@ static class Scenes {
 	}
 
 	static void Shop(Stage stage, Transform c) {
-		GameObject shop = Build.Ui("ShopPanel", c, null, false);
+		GameObject shop = Build.Panel("ShopPanel", c, null, false);
 		stage.m_shopPanel = shop;
 		ShopPanel sp = shop.AddComponent<ShopPanel>();
 		sp.m_stage = stage;
@@ -161,7 +161,7 @@ static class Scenes {
 		GameObject gachaCell = Build.Btn("Gacha", shop.transform, sp.DoGacha);
 		gachaCell.AddComponent<GachaCell>().m_gemCostText = Build.Label("GachaCost", gachaCell.transform);
 
-		GameObject gacha = Build.Ui("GachaPanel", shop.transform, null, false);
+		GameObject gacha = Build.Panel("GachaPanel", shop.transform, null, false);
 		sp.m_gachaPanel = gacha;
 		GachaPanel gp = gacha.AddComponent<GachaPanel>();
 		gp.m_gachaEffect = Build.Btn("Skip", gacha.transform, gp.StopGachaEffect, false);

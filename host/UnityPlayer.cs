@@ -63,10 +63,9 @@ public static class UnityPlayer {
 		return true;
 	}
 
-	// Taps the Nth active button of that name, then lets a tenth of a second pass.
+	// Taps the Nth button of that name that a tap reaches, then lets a tenth of a second pass.
 	public static bool Tap(string name, int n = 1) {
-		foreach (Object o in Object.FindObjectsOfType(typeof(Button))) {
-			Button b = (Button)o;
+		foreach (Button b in Reachable()) {
 			if (b.gameObject.name == name && --n == 0) {
 				b.onClick.Invoke();
 				Wait(0.1f);
@@ -74,6 +73,19 @@ public static class UnityPlayer {
 			}
 		}
 		return false;
+	}
+
+	// The active buttons under the canvas in drawing order, less those drawn before the last active
+	// panel or popup: each covers the whole screen.
+	static List<Button> Reachable() {
+		List<Button> buttons = new List<Button>();
+		GameObject canvas = GameObject.FindGameObjectWithTag("CANVAS_MAIN");
+		if (canvas == null) return buttons;
+		foreach (Component c in canvas.GetComponentsInChildren<Component>()) {
+			if (c is Cover) buttons.Clear();
+			else if (c is Button) buttons.Add((Button)c);
+		}
+		return buttons;
 	}
 
 	// The Android back key held for one frame, then a tenth of a second.
@@ -113,7 +125,7 @@ public static class UnityPlayer {
 			if (text.Length > 0) sb.AppendLine(t.gameObject.name + ": " + text);
 		}
 		List<string> buttons = new List<string>();
-		foreach (Button b in canvas.GetComponentsInChildren<Button>()) {
+		foreach (Button b in Reachable()) {
 			buttons.Add(b.gameObject.name);
 		}
 		sb.AppendLine("buttons: " + string.Join(" ", buttons));

@@ -34,6 +34,7 @@ public class MenuTests {
 		AssertSound("btn_sound_off", 0);
 		Play.Boot(Play.Dir);
 		AssertSound("btn_sound_off", 0);
+		Play.Tap("TutorialClose");
 		Play.Tap("Sound");
 		AssertSound("btn_sound_on", 1);
 		Play.NoErrors();
@@ -86,6 +87,7 @@ public class MenuTests {
 		Assert.Equal(200, PlayerPrefs.GetInt("GEM", 0));
 		Assert.Contains("ResultName: " + drawn.m_name + "\nResultParts: (1/" + drawn.m_parts + ")\nResultGemTotal: 200", Play.Screen);
 		foreach (GhostCell g in Play.App.m_buyItemArr) g.m_buy = g.m_parts;
+		Play.Tap("GachaClose");
 		Play.Tap("Gacha");
 		Play.Tap("Yes");
 		Play.Tap("Skip");
@@ -93,6 +95,7 @@ public class MenuTests {
 		Assert.Contains("ResultPayBack: Already completed? Cashback 10Gems.", Play.Screen);
 		Assert.Equal(160, PlayerPrefs.GetInt("GEM", 0));
 		Play.Stage.SetGem(-120);
+		Play.Tap("GachaClose");
 		Play.Tap("Gacha");
 		Assert.Contains("Not enough Gem(s).", Play.Screen);
 		Play.Tap("No");
@@ -125,6 +128,7 @@ public class MenuTests {
 			Assert.Contains("GemSum: X 1250", Play.Screen);
 			Assert.Equal(1250, PlayerPrefs.GetInt("GEM", 0));
 			Assert.DoesNotContain("[AdMob] banner hidden", Play.Log.ToString());
+			Play.Tap("ShopClose");
 			Play.Tap("NoAds");
 			Assert.Equal(1, PlayerPrefs.GetInt("AD", 0));
 			Assert.Contains("[AdMob] banner hidden", Play.Log.ToString());

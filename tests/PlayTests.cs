@@ -402,6 +402,7 @@ public class PlayTests {
 	}
 
 	// Job 11: pause stops time, resume and the back key; leaving from pause returns to the title without the earned gems.
+	// The confirmation covers the pause panel, and the title covers the HUD's Pause.
 	[Fact]
 	public void PauseResumeBackKeyAndLeavingLosesEarnedGems() {
 		Play.Boot();
@@ -421,7 +422,9 @@ public class PlayTests {
 		Assert.Equal(4, Play.App.GetState());
 		Assert.True(S.m_pausePanel.activeSelf);
 		Play.Tap("Leave");
+		Assert.False(UnityPlayer.Tap("Resume"));
 		Play.Tap("Yes");
+		Assert.False(UnityPlayer.Tap("Pause"));
 		Assert.Equal(0, Play.App.GetState());
 		Assert.True(S.m_menuPanel.activeSelf);
 		Assert.False(S.m_pausePanel.activeSelf);
