@@ -70,9 +70,10 @@ public class Mine : MonoBehaviour
         int randX = Random.Range(xMin, xMax);
         int randY = Random.Range(yMin, yMax);
 
-        // The chosen point may be hidden; the mine still drifts to it.
+        // The chosen point may be hidden (no road point); the mine then stays where it was laid.
         MatrixPoint mp = m_matrix.GetMatrixRoadPoint(randX, randY);
-        if (gameObject != null && mp.gameObject != null)
+        m_toPosition = transform.localPosition;
+        if (gameObject != null && mp != null)
         {
             m_toPosition = mp.gameObject.transform.localPosition;
         }

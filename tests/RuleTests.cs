@@ -140,12 +140,19 @@ public class RuleTests {
 		Assert.Equal(score + 2, Play.App.GetScore());
 	}
 
-	// Player skills: Speed adds to the move speed, Mine to the mines laid, Score to every score gain, Gem to the gems of a gem item.
+	// Player skills: Speed adds to the move speed, Mine to the mines laid (each drifts to a shown point, or stays
+	// when its target is hidden), Score to every score gain, Gem to the gems of a gem item.
 	[Fact]
 	public void GhostSkillsAddToSpeedMinesScoreAndGems() {
 		Assert.Equal(AppData.PLAYER_SPEED + 1, StartWithGhost(1).m_moveSpeed);
-		StartWithGhost(6).MakeMine();
+		Player mineLayer = StartWithGhost(6);
+		for (int x = 0; x < 5; x++) { At(x, 4).SetIsShow(false); At(x, 5).SetIsShow(false); }
+		Play.Wait(3.5f);
+		mineLayer.MakeMine();
 		Assert.Equal(AppData.MINE_MAKE_COUNT + 2, S.m_itemGroundArr.Count);
+		Play.Wait(3f);
+		Assert.All(S.m_itemGroundArr, m => Assert.Contains(M.GetMatrixShowPointArr(), mp => Vector3.Distance(mp.transform.localPosition, m.transform.localPosition) < 0.01f));
+		Play.NoErrors();
 		StartWithGhost(7);
 		PlaceAt(2, 3);
 		S.MovePlayer(1, 0);
