@@ -767,6 +767,7 @@ public class AppData : Singleton<AppData> {
 
 	void GameExit()
 	{
+		PlayerPrefs.Save();
 		Process.GetCurrentProcess().Kill();
 		Application.Quit();
 	}
@@ -1096,7 +1097,7 @@ public class AppData : Singleton<AppData> {
 	public void CloseWebView()
 	{
 		SetVolume();
-		Destroy(webViewObject);
+		Destroy(webViewObject.gameObject);
 		// GetPopup stays true for 0.5 s after the web view closes.
 		Invoke("SetPopChange", 0.5f);
 	}

@@ -37,13 +37,13 @@ public class GhostBuyCell : MonoBehaviour {
     void Awake()
     {
         m_appData = Singleton<AppData>.Instance;
+        // The original button colour is kept, before OnEnable's MakeCell can change it, so an
+        // owned but unselected entry can get it back after it was green.
+        m_rootColor = m_btnImage.color;
     }
 
     void Start()
     {
-        // The original button colour is kept so an owned but unselected entry can get it back
-        // after it was green.
-        m_rootColor = m_btnImage.color;
         MakeCell();
     }
 

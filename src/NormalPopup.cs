@@ -27,7 +27,7 @@ public class NormalPopup : MonoBehaviour {
 	public static int POP_0;
 	public static int POP_YES_NO		= 101;
 	public static int POP_OK			= 100;
-	public static int POP_YES_NO_CREATION = 2;
+	public static int POP_YES_NO_CREATION = 102;
 	public static int POP_1				= 1;
 	public static int POP_2				= 2;
 	public static int POP_3				= 3;
@@ -184,7 +184,7 @@ public class NormalPopup : MonoBehaviour {
 			m_title.text = (m_lang == 0) ? "감사합니다" : "THANK YOU";
 			m_yes.SetActive (true);
 			m_no.SetActive (true);
-			m_message.text = (m_lang == 0) ? "별점으로 저희를 응원해주세요": "Would you like to watch video ad and have a 'Free Continue'?";
+			m_message.text = (m_lang == 0) ? "별점으로 저희를 응원해주세요": "Please support us with a star rating.";
 		}else if(type == POP_18){
 			m_title.text = "확인";
 

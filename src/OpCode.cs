@@ -360,6 +360,11 @@ public static class OpCode
                 break;
 
 
+            case JOB_CARD_DELETE:
+                result = "ERROR_CARD_DELETE";
+                break;
+
+
             case ERROR_MEMBER_BLOCK:
                 result = "ERROR_MEMBER_BLOCK";
                 break;

@@ -105,8 +105,10 @@ public class ResultPanel : MonoBehaviour {
 	}
 
 	private void OnAdsShowResultPlusCallBack(ShowResult result) {
-		// Every show result, including a skipped or failed ad, grants the bonus.
-		CompleteSeeAds ();
+		// Only an ad watched to the end grants the bonus.
+		if (result == ShowResult.Finished) {
+			CompleteSeeAds ();
+		}
 	}
 
 	private void GoSeeMove() {

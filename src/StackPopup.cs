@@ -45,8 +45,10 @@ public class StackPopup : MonoBehaviour
     /// </summary>
     public void setPopType(string txt, int type, CallDelegate call)
     {
-        // This type ignores txt and call, shows a fixed title and reward text, and returns before
-        // the other branches.
+        m_call += call;
+
+        // This type ignores txt, shows a fixed title and reward text, and returns before the other
+        // branches.
         if (type == POP_23)
         {
             m_title.text = "레벨업보상";
@@ -79,6 +81,8 @@ public class StackPopup : MonoBehaviour
 
     public void goClick()
     {
+        m_call();
+
         goClose();
     }
 

@@ -19,7 +19,8 @@ public class ThankPopup : MonoBehaviour {
   /// </summary>
   void Start () {
     if (m_appData.GetLanguage () == 1) {
-      m_titleText.text = "nLater";
+      m_titleText.text = "THANK YOU";
+      m_laterText.text = "later";
       m_messageText.text = "Thank you!\nSatisfied with our game? Please rate us.";
       m_okText.text = "yes";
       m_noText.text = "no";

@@ -1,4 +1,5 @@
-// Stand-in for the Unity Ads SDK (rewarded video): an ad is ready once initialized and is always watched to the end.
+// Stand-in for the Unity Ads SDK (rewarded video): an ad is ready once initialized and is watched to the end,
+// unless a test's own call has it skipped.
 using System;
 
 namespace UnityEngine.Advertisements
@@ -13,6 +14,12 @@ namespace UnityEngine.Advertisements
 	public static class Advertisement
 	{
 		private static bool s_ready;
+		private static bool s_skip;
+
+		public static void SkipAdsForTest(bool skip)
+		{
+			s_skip = skip;
+		}
 
 		public static void Initialize(string gameId)
 		{
@@ -27,8 +34,8 @@ namespace UnityEngine.Advertisements
 
 		public static void Show(string placementId, ShowOptions options)
 		{
-			Debug.Log("[Ads] " + placementId + " ad played to the end");
-			options.resultCallback(ShowResult.Finished);
+			Debug.Log("[Ads] " + placementId + (s_skip ? " ad skipped" : " ad played to the end"));
+			options.resultCallback(s_skip ? ShowResult.Skipped : ShowResult.Finished);
 		}
 	}
 }

@@ -85,7 +85,7 @@ namespace UnityEngine
             }
         }
 
-        static void Save()
+        public static void Save()
         {
             Directory.CreateDirectory(Path.GetDirectoryName(s_path));
             File.WriteAllText(s_path, JsonSerializer.Serialize(s_data));

@@ -12,7 +12,7 @@ public class HelperTests {
 		return n;
 	}
 
-	// Job 23: gamePopUp's three forms, gamePopUpStack and the progress circle open and close.
+	// Job 23: gamePopUp's three forms, gamePopUpStack (its button runs the caller's action) and the progress circle open and close.
 	[Fact]
 	public void PopupHelpersOpenOnePopupAndCloseIt() {
 		Play.Boot();
@@ -34,9 +34,12 @@ public class HelperTests {
 		Play.Wait(0.1f);
 		Assert.Null(canvas.Find("POPUP"));
 		Play.App.gamePopUpStack(canvas, "Stacked", StackPopup.POP_OK);
+		int ran = 0;
+		canvas.Find("StackPopup(Clone)").gameObject.GetComponentInChildren<StackPopup>().setPopType("Stacked", StackPopup.POP_OK, () => ran++);
 		Play.Wait(0.1f);
 		Assert.Contains("PopupMessage: Stacked", Play.Screen);
 		Play.Tap("OK");
+		Assert.Equal(1, ran);
 		Assert.NotNull(canvas.Find("StackPopup(Clone)"));
 		Play.Wait(0.3f);
 		Assert.Null(canvas.Find("StackPopup(Clone)"));
@@ -168,7 +171,7 @@ public class HelperTests {
 		return p;
 	}
 
-	// Rule: popup types pick their buttons and language; goClick runs the callback and closes, goClose only closes.
+	// Rule: popup types (the creation one and the rating request too) pick their buttons and language; goClick runs the callback and closes, goClose only closes.
 	[Fact]
 	public void NormalPopupTypesPickButtonsAndLanguageAndClicksRunTheCallback() {
 		Play.Boot(null, SystemLanguage.Korean);
@@ -195,6 +198,13 @@ public class HelperTests {
 			Play.Tap("OK");
 		}
 		Assert.Equal(3, ran);
+		NormalPopup c = Open("Name it", NormalPopup.POP_YES_NO_CREATION, () => ran++);
+		Assert.True(c.m_creation.activeSelf && c.m_no.activeSelf && !c.m_yes.activeSelf);
+		Assert.Equal("Name it", c.m_message.text);
+		Play.Tap("Create");
+		Assert.Equal(4, ran);
+		Assert.Equal("Please support us with a star rating.", Open("", NormalPopup.POP_17, null).m_message.text);
+		Play.Tap("No");
 		Play.NoErrors();
 	}
 }

@@ -190,6 +190,8 @@ public class MenuTests {
 		Assert.False(prompt.activeSelf);
 		Visit();
 		Assert.True(prompt.activeSelf);
+		Assert.Contains("ThankTitle: THANK YOU", Play.Screen);
+		Assert.Contains("ThankLater: later", Play.Screen);
 		Play.Tap("Later");
 		Assert.False(prompt.activeSelf);
 		for (int i = 0; i < 5; i++) Visit();

@@ -1,5 +1,6 @@
 using System.Linq;
 using UnityEngine;
+using UnityEngine.Advertisements;
 using Xunit;
 
 public class PlayTests {
@@ -330,7 +331,7 @@ public class PlayTests {
 		Play.NoErrors();
 	}
 
-	// Job 10: the results show and save the best score, the ad bonus multiplies the earned gems, closing banks them.
+	// Job 10: the results show and save the best score, the ad bonus (a skipped ad gives none) multiplies the earned gems, closing banks them.
 	[Fact]
 	public void ResultsSaveTheBestScoreAndTheBonusMultipliesEarnedGems() {
 		Play.Boot();
@@ -348,9 +349,19 @@ public class PlayTests {
 		int rate = int.Parse(S.m_resultPanel.GetComponent<ResultPanel>().m_resultBallonText.text.Substring(1));
 		Assert.InRange(rate, 2, AppData.ADS_BONUS_MAX - 1);
 		Assert.Contains("BonusGems: + " + 4 * rate, screen);
+		GameObject bonus = S.m_resultPanel.GetComponent<ResultPanel>().m_resultBallonBtn;
+		try {
+			Advertisement.SkipAdsForTest(true);
+			Play.Tap("Bonus");
+			Play.Tap("Yes");
+		} finally {
+			Advertisement.SkipAdsForTest(false);
+		}
+		Assert.True(bonus.activeSelf);
+		Assert.Equal(250, PlayerPrefs.GetInt("GEM"));
 		Play.Tap("Bonus");
 		Play.Tap("Yes");
-		Assert.False(S.m_resultPanel.GetComponent<ResultPanel>().m_resultBallonBtn.activeSelf);
+		Assert.False(bonus.activeSelf);
 		Assert.Equal(250 + 4 * rate, PlayerPrefs.GetInt("GEM"));
 		Play.Tap("ResultClose");
 		Assert.Equal(0, Play.App.GetState());
