@@ -39,7 +39,7 @@ public class Enermy : MonoBehaviour
 
     /// <summary>
     /// Walkable neighbours of the current cell, rebuilt by GetRoad. The random picks in Move,
-    /// Move_W and StartMove_W index into it, so it must not be empty when they run.
+    /// Move_W and StartMove_W index into it, after WaitForRoad has waited for it to fill.
     /// </summary>
     private List<MatrixPoint> m_goArr = new List<MatrixPoint>();
     /// <summary>
@@ -498,6 +498,7 @@ public class Enermy : MonoBehaviour
             yield return new WaitForSeconds(AppData.WAIT_TIME);
         }
 
+        if (m_goArr.Count == 0) yield return StartCoroutine(WaitForRoad());
         int rnd = UnityEngine.Random.Range(0, m_goArr.Count);
         MatrixPoint matrixPoint = m_goArr[rnd];
 
@@ -506,6 +507,7 @@ public class Enermy : MonoBehaviour
         if (!matrixPoint.GetIsShow())
         {
             GetRoad(m_pastMatrixPoint);
+            if (m_goArr.Count == 0) yield return StartCoroutine(WaitForRoad());
             int rnd2 = UnityEngine.Random.Range(0, m_goArr.Count);
             matrixPoint = m_goArr[rnd2];
         }
@@ -569,6 +571,7 @@ public class Enermy : MonoBehaviour
             m_lineQueue = new List<GameObject>();
         }
 
+        if (m_goArr.Count == 0) yield return StartCoroutine(WaitForRoad());
         int rnd = UnityEngine.Random.Range(0, m_goArr.Count);
         MatrixPoint matrixPoint = m_goArr[rnd];
 
@@ -612,9 +615,10 @@ public class Enermy : MonoBehaviour
                 m_preLinePosition = transform.localPosition;
             }
 
-            // An axis step can jump past the cell instead of landing on it. Within 0.1 it counts
-            // as arrived, and the position is snapped to the cell after the loop.
-            if (dis <= 0.1f)
+            // An axis step can jump past the cell instead of landing on it. Within 0.1, or within
+            // one step when a step is longer, it counts as arrived, and the position is snapped
+            // to the cell after the loop.
+            if (dis <= Mathf.Max(0.1f, m_enermySpeed * Time.deltaTime))
             {
                 dis = 0;
             }
@@ -634,6 +638,7 @@ public class Enermy : MonoBehaviour
     //뱀 이동 wan 뱀 이동
     private IEnumerator Move_W()
     {
+        if (m_goArr.Count == 0) yield return StartCoroutine(WaitForRoad());
         int rnd = UnityEngine.Random.Range(0, m_goArr.Count);
         MatrixPoint matrixPoint = m_goArr[rnd];
 
@@ -678,7 +683,7 @@ public class Enermy : MonoBehaviour
                 ClearLine();
             }
 
-            if(dis <= 0.1f)
+            if(dis <= Mathf.Max(0.1f, m_enermySpeed * Time.deltaTime))
             {
                 dis = 0;
             }
@@ -1124,7 +1129,7 @@ public class Enermy : MonoBehaviour
                     m_preLinePosition = transform.localPosition;
                 }
 
-                if (dis <= 0.1f)
+                if (dis <= Mathf.Max(0.1f, m_enermySpeed * Time.deltaTime))
                 {
                     dis = 0;
                 }
@@ -1192,7 +1197,7 @@ public class Enermy : MonoBehaviour
                     ClearLine();
                 }
 
-                if (dis <= 0.1f)
+                if (dis <= Mathf.Max(0.1f, m_enermySpeed * Time.deltaTime))
                 {
                     dis = 0;
                 }
@@ -1259,6 +1264,18 @@ public class Enermy : MonoBehaviour
                 ClearLineNomal();
                 SetEnermyState(0);
             }
+        }
+    }
+
+    /// <summary>
+    /// With no shown neighbour left the enemy stays on its cell and looks again every 0.1 s.
+    /// </summary>
+    private IEnumerator WaitForRoad()
+    {
+        while (m_goArr.Count == 0)
+        {
+            yield return new WaitForSeconds(0.1f);
+            GetRoad(m_pastMatrixPoint);
         }
     }
 

@@ -125,32 +125,34 @@ public class Matrix : MonoBehaviour
     {
         MatrixPoint matrixPointRet = null;
 
-        // A road point missing because it is off the grid or hidden returns null, and the Distance
-        // calls below would then throw.
+        // A road point missing because it is off the grid or hidden returns null and counts as
+        // infinitely far.
         MatrixPoint top = GetMatrixRoadPoint(x, y+1);
         MatrixPoint right = GetMatrixRoadPoint(x + 1, y);
         MatrixPoint down = GetMatrixRoadPoint(x, y-1);
         MatrixPoint left = GetMatrixRoadPoint(x - 1, y);
 
         float retF = 0;
-        float topF = Vector3.Distance(pPositon, top.transform.localPosition);
+        float topF = top == null ? float.MaxValue : Vector3.Distance(pPositon, top.transform.localPosition);
         retF = topF;
+        matrixPointRet = top;
 
-        float rightF = Vector3.Distance(pPositon, right.transform.localPosition);
-        float downF = Vector3.Distance(pPositon, down.transform.localPosition);
-        float leftF = Vector3.Distance(pPositon, left.transform.localPosition);
+        float rightF = right == null ? float.MaxValue : Vector3.Distance(pPositon, right.transform.localPosition);
+        float downF = down == null ? float.MaxValue : Vector3.Distance(pPositon, down.transform.localPosition);
+        float leftF = left == null ? float.MaxValue : Vector3.Distance(pPositon, left.transform.localPosition);
 
-        // Chained else-ifs compare only the first nearer side with top, and when top is nearest
-        // the result stays null.
+        // Each side is compared with the nearest so far; null when no side is there.
         if (retF > rightF)
         {
             retF = rightF;
             matrixPointRet = right;
-        }else if (retF > downF)
+        }
+        if (retF > downF)
         {
             retF = downF;
             matrixPointRet = down;
-        }else if (retF > leftF)
+        }
+        if (retF > leftF)
         {
             retF = leftF;
             matrixPointRet = left;
@@ -241,9 +243,9 @@ public class Matrix : MonoBehaviour
         for (int i = 0; i < m_matrixArr.Count; i++)
         {
             MatrixPoint matrixPoint = m_matrixArr[i];
-            // Rounds half the count; for example 7 gives RoundToInt(3.5) = 4, and even counts give
-            // the upper middle index.
-            if (matrixPoint.m_indexX == Mathf.RoundToInt(m_appData.GetSquareCountX() * 0.5f) && matrixPoint.m_indexY == Mathf.RoundToInt(m_appData.GetSquareCountY() * 0.5f))
+            // Half the count, rounded down: 7 gives the middle index 3, and even counts give the
+            // upper middle index.
+            if (matrixPoint.m_indexX == m_appData.GetSquareCountX() / 2 && matrixPoint.m_indexY == m_appData.GetSquareCountY() / 2)
             {
                 ret = matrixPoint;
                 break;

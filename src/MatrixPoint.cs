@@ -514,8 +514,8 @@ public class MatrixPoint : MonoBehaviour
     }
 
     /// <summary>
-    /// Returns the direction code of this point as seen from (x, y) (2 above, 1 left, 4 below, 3
-    /// right), or -1 when not adjacent.
+    /// Returns the direction code of this point as seen from (x, y) (2 below, 1 left, 4 above, 3
+    /// right; rows grow downward), or -1 when not adjacent.
     /// </summary>
     public int GetDir(int x, int y)
     {

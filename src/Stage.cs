@@ -292,8 +292,9 @@ public class Stage : MonoBehaviour {
 
   // 광고
   void OnAdsShowResultCallBack (ShowResult result) {
-    if (result == ShowResult.Finished) {
-
+    // Only an ad watched to the end continues the game.
+    if (result != ShowResult.Finished) {
+      return;
     }
 
     // 광고를 보았따.
@@ -435,9 +436,8 @@ public class Stage : MonoBehaviour {
     }
 
     if (Application.platform == RuntimePlatform.Android) {
-      // GetKey is true on every frame the key is held, so these branches can run several times for
-      // one press.
-      if (Input.GetKey (KeyCode.Escape)) {
+      // GetKeyDown is true only on the frame the key goes down, so one press runs a branch once.
+      if (Input.GetKeyDown (KeyCode.Escape)) {
         if (m_menuPanel.activeSelf && !m_appData.GetPopup()) {
           m_exitPop.Open ();
         } else if (!m_menuPanel.activeSelf && !m_resultPanel.activeSelf && !m_continuePanel.activeSelf) {
@@ -661,6 +661,7 @@ public class Stage : MonoBehaviour {
     // 목적지
     if (m_destination != null) {
       m_destination.EffectAndDelete ();
+      m_destination = null;
     }
 
     // 아이템 초기화
@@ -741,8 +742,10 @@ public class Stage : MonoBehaviour {
 
   // 아이템 초기화
   private void ItemArrClear () {
-    // The destination is deleted once in GameObjectReset and again here.
-    m_destination.EffectAndDelete ();
+    // GameObjectReset has already deleted the destination and cleared it.
+    if (m_destination != null) {
+      m_destination.EffectAndDelete ();
+    }
   }
 
   // 메뉴 패널 열기
@@ -872,9 +875,8 @@ public class Stage : MonoBehaviour {
   public void GetCoin (Coin coin) {
     Singleton<SoundManager>.Instance.playOneShot ("EFFECT", "eff_gem");
     ItemType type = coin.m_itemType;
-    // The player's bonus is added here and again in SetScore, so a coin scores its base value plus
-    // twice m_itemplus_Score.
-    int score = type.m_score+m_player.m_itemplus_Score;
+    // SetScore adds the player's bonus to the coin's base value.
+    int score = type.m_score;
     this.SetScore (score);
     coin.Delete ();
   }

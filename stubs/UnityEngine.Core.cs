@@ -256,7 +256,7 @@ namespace UnityEngine
         internal static List<Coroutine> s_coroutines = new List<Coroutine>();
         internal static List<Call> s_invokes = new List<Call>();
         internal static List<Call> s_animCalls = new List<Call>();
-        internal static HashSet<KeyCode> s_keys = new HashSet<KeyCode>();
+        internal static HashSet<KeyCode> s_keys = new HashSet<KeyCode>(), s_lastKeys = new HashSet<KeyCode>();
         internal static Dictionary<string, Action> s_scenes = new Dictionary<string, Action>();
         internal static Dictionary<string, GameObject> s_resPrefabs = new Dictionary<string, GameObject>();
         static Dictionary<long, Collider2D[]> s_contacts = new Dictionary<long, Collider2D[]>();
@@ -297,7 +297,7 @@ namespace UnityEngine
         {
             s_epoch++;
             s_objects.Clear(); s_comps.Clear(); s_built.Clear(); s_destroy.Clear(); s_coroutines.Clear();
-            s_invokes.Clear(); s_animCalls.Clear(); s_keys.Clear(); s_scenes.Clear(); s_resPrefabs.Clear(); s_contacts.Clear();
+            s_invokes.Clear(); s_animCalls.Clear(); s_keys.Clear(); s_lastKeys.Clear(); s_scenes.Clear(); s_resPrefabs.Clear(); s_contacts.Clear();
             Social.s_best.Clear();
             s_buildDepth = s_assetDepth = s_frame = 0;
             s_time = s_realTime = 0;
@@ -358,7 +358,8 @@ namespace UnityEngine
                 EndBuild();
                 op.isDone = true;
             }
-            s_keys.Clear();
+            s_lastKeys = s_keys;
+            s_keys = new HashSet<KeyCode>();
         }
 
         internal static AsyncOperation LoadScene(string name)

@@ -29,7 +29,7 @@ namespace UnityEngine
     public static class Input
     {
         public static Vector3 mousePosition { get { return StandIn.s_mouse; } }
-        public static bool GetKey(KeyCode key) { return StandIn.s_keys.Contains(key); }
+        public static bool GetKeyDown(KeyCode key) { return StandIn.s_keys.Contains(key) && !StandIn.s_lastKeys.Contains(key); }
     }
 
     public static class Screen

@@ -42,6 +42,13 @@ public class RuleTests {
 		return e;
 	}
 
+	// A new enemy of that kind, which the score must allow.
+	static Enermy Kind(int kind) {
+		Enermy e;
+		while ((e = NewEnemy()).m_enermyType != kind) { e.gameObject.SetActive(false); Object.Destroy(e.gameObject); }
+		return e;
+	}
+
 	// Matrix: road lookups skip off-grid and hidden points; empty points leave out the player's row, column and occupied points.
 	[Fact]
 	public void RoadLookupsSkipOffGridHiddenAndOccupiedPoints() {
@@ -207,8 +214,7 @@ public class RuleTests {
 		Play.StartGame();
 		Player p = PlaceAt(0, 0);
 		Play.App.ReSetContinueScore(1000);
-		Enermy e;
-		while ((e = NewEnemy()).m_enermyType != 4) { e.gameObject.SetActive(false); Object.Destroy(e.gameObject); }
+		Enermy e = Kind(4);
 		Play.Wait(0.1f);
 		List<(int, int)> path = new List<(int, int)>();
 		for (int i = 0; i < 300 && e != null && p.gameObject.activeSelf; i++) {
@@ -221,6 +227,53 @@ public class RuleTests {
 			Assert.Equal(x > 0 ? (x - 1, y) : (x, y - 1), path[i]);
 		}
 		Assert.True(path.Count > 2 && path[path.Count - 1] == (0, 0), string.Join(" ", path));
+	}
+
+	// Enermy: frames so long that a step passes the 0.1 arrival window still stop kinds 3 and 4 on each cell.
+	[Fact]
+	public void Kinds3And4StopOnEachCellWhenAStepIsLong() {
+		Play.Boot();
+		Play.StartGame();
+		PlaceAt(4, 7);
+		Play.App.ReSetContinueScore(1000);
+		Enermy[] foes = { Kind(3), Kind(4) };
+		// Steps of 0.33 (kind 3) and 0.7 (kind 4) pass over the window on cells 1.125 apart.
+		Time.timeScale = 14;
+		HashSet<(int, int)> cells = new HashSet<(int, int)>();
+		for (int i = 0; i < 240; i++) {
+			StandIn.Frame();
+			foreach (Enermy e in foes.Where(e => e != null)) {
+				var (x, y) = UnityPlayer.Cell(e.transform.localPosition);
+				Assert.True(x >= 0 && x < 5 && y >= 0 && y < 8, "off the board at " + (x, y));
+				cells.Add((x, y));
+			}
+		}
+		Assert.True(cells.Count > 4);
+	}
+
+	// Enermy: kinds 1 (the stage's) and 3 on a point with no shown neighbour stay there, and move on once one comes back.
+	[Fact]
+	public void AnEnemyWithNoRoadLeftWaitsForOne() {
+		Play.Boot();
+		Play.StartGame();
+		PlaceAt(4, 7);
+		// These collapse; (0, 0), (1, 1) and (0, 2) then hide by their own checks, which leave (0, 1) shown.
+		foreach (var (x, y) in new[] { (1, 0), (2, 1), (1, 2), (0, 3) }) At(x, y).SetIsShow(false);
+		Play.Wait(3.5f);
+		Assert.True(At(0, 1).GetIsShow() && !At(0, 0).GetIsShow() && !At(1, 1).GetIsShow() && !At(0, 2).GetIsShow());
+		foreach (MatrixPoint mp in M.m_matrixArr) mp.SetIsInobject(mp != At(0, 1));
+		Play.App.SetEnermyCount(0);
+		Play.Wait(3f);
+		Play.App.ReSetContinueScore(700);
+		Enermy[] foes = { Assert.Single(S.m_enermyArr), Kind(3) };
+		Play.Wait(3f);
+		Play.NoErrors();
+		Assert.All(foes, e => Assert.Equal((0, 1), UnityPlayer.Cell(e.transform.localPosition)));
+		At(0, 2).SetIsShow(true);
+		HashSet<(int, int)>[] cells = { new HashSet<(int, int)>(), new HashSet<(int, int)>() };
+		for (int i = 0; i < 300; i++, StandIn.Frame()) for (int k = 0; k < 2; k++) cells[k].Add(UnityPlayer.Cell(foes[k].transform.localPosition));
+		Assert.All(cells, c => Assert.Contains((0, 2), c));
+		Play.NoErrors();
 	}
 
 	// Destination: the item comes from those unlocked by the score (score 0: Gem, Gun, Saw), after a gem-only roll of 0-15 in 100.
