@@ -781,7 +781,7 @@ public class AppData : Singleton<AppData> {
 		catch
 		{
 			GameObject popups = Resources.Load<GameObject>("Prefabs/Progress_Circle");
-			m_popobj = Instantiate(popups) as GameObject;
+			m_popobj = Instantiate(popups);
 			m_popobj.name = "PROGRESS_CIRCLE";
 
 			RectTransform rtans = m_popobj.GetComponent<RectTransform>();
@@ -803,7 +803,7 @@ public class AppData : Singleton<AppData> {
 		catch (System.Exception)
 		{
 			GameObject popups = m_dictPrefabs["NormalPopup"];
-			GameObject popup = Instantiate(popups) as GameObject;
+			GameObject popup = Instantiate(popups);
 			popup.name = "POPUP";
 
 			RectTransform rtans = popup.GetComponent<RectTransform>();
@@ -821,7 +821,7 @@ public class AppData : Singleton<AppData> {
 		catch (System.Exception)
 		{
 			GameObject popups = m_dictPrefabs["NormalPopup"];
-			GameObject popup = Instantiate(popups) as GameObject;
+			GameObject popup = Instantiate(popups);
 			popup.name = "POPUP";
 
 			RectTransform rtans = popup.GetComponent<RectTransform>();
@@ -836,7 +836,7 @@ public class AppData : Singleton<AppData> {
 	public void gamePopUpStack(Transform trans, string ment, int type)
 	{
 		GameObject popups = m_dictPrefabs["StackPopup"];
-		GameObject popup = Instantiate(popups) as GameObject;
+		GameObject popup = Instantiate(popups);
 
 		RectTransform rtans = popup.GetComponent<RectTransform>();
 		rtans.transform.position = Vector2.zero;
@@ -861,7 +861,7 @@ public class AppData : Singleton<AppData> {
 		catch (System.Exception)
 		{
 			GameObject popups = m_dictPrefabs["NormalPopup"];
-			GameObject popup = Instantiate(popups) as GameObject;
+			GameObject popup = Instantiate(popups);
 			popup.name = "POPUP";
 
 			RectTransform rtans = popup.GetComponent<RectTransform>();
@@ -1125,8 +1125,8 @@ public class AppData : Singleton<AppData> {
 			m_SoundValue = 1;
 		}
 		
-		Singleton<SoundManager>.Instance.setVolume("BGM", (float)m_SoundValue);
-		Singleton<SoundManager>.Instance.setVolume("EFFECT", (float)m_SoundValue);
+		Singleton<SoundManager>.Instance.setVolume("BGM", m_SoundValue);
+		Singleton<SoundManager>.Instance.setVolume("EFFECT", m_SoundValue);
 	}
 	
 	public void SetAdMobCount()

@@ -121,7 +121,7 @@ public class Enermy : MonoBehaviour
     {
         // Prefab index is kind - 1, so m_tailPrefabs needs one entry per kind, 1 to 4.
         GameObject obj = m_tailPrefabs[m_enermyType-1];
-        GameObject repairObj = GameObject.Instantiate(obj) as GameObject;
+        GameObject repairObj = GameObject.Instantiate(obj);
         repairObj.transform.localPosition = pos;
         repairObj.transform.SetParent(m_stage.m_lineBoard.transform, false);
 
@@ -134,7 +134,7 @@ public class Enermy : MonoBehaviour
     /// <param name="pos"></param>
     private void SetMakeLineRender(Vector3 pos)
     {
-        GameObject makeDrawLine = GameObject.Instantiate(m_lineRender) as GameObject;
+        GameObject makeDrawLine = GameObject.Instantiate(m_lineRender);
         DrawLine drawLine = makeDrawLine.GetComponent<DrawLine>();
 
         // Each segment runs from the last recorded point to pos. Callers move m_preLinePosition

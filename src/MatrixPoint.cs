@@ -230,7 +230,7 @@ public class MatrixPoint : MonoBehaviour
             topLine.color = new Color32(255, 255, 255, 0);
 
             Vector3 pos = mpDown.transform.localPosition;
-            GameObject obj = Instantiate(m_elPrefab) as GameObject;
+            GameObject obj = Instantiate(m_elPrefab);
             elT = obj.GetComponent<ElectricLine>();
             elT.SetData(transform.localPosition, pos);
             elT.transform.SetParent(m_matrix.m_stage.m_elctricLineBoard.transform, false);
@@ -243,7 +243,7 @@ public class MatrixPoint : MonoBehaviour
             leftLine.color = new Color32(255, 255, 255, 0);
 
             Vector3 pos = mpRight.transform.localPosition;
-            GameObject obj = Instantiate(m_elPrefab) as GameObject;
+            GameObject obj = Instantiate(m_elPrefab);
             elL = obj.GetComponent<ElectricLine>();
             elL.SetData(transform.localPosition, pos);
             elL.transform.SetParent(m_matrix.m_stage.m_elctricLineBoard.transform, false);
@@ -256,7 +256,7 @@ public class MatrixPoint : MonoBehaviour
             downLine.color = new Color32(255, 255, 255, 0);
 
             Vector3 pos = mpTop.transform.localPosition;
-            GameObject obj = Instantiate(m_elPrefab) as GameObject;
+            GameObject obj = Instantiate(m_elPrefab);
             elD = obj.GetComponent<ElectricLine>();
             elD.SetData(transform.localPosition, pos);
             elD.transform.SetParent(m_matrix.m_stage.m_elctricLineBoard.transform, false);
@@ -269,7 +269,7 @@ public class MatrixPoint : MonoBehaviour
             rightLine.color = new Color32(255, 255, 255, 0);
 
             Vector3 pos = mpLeft.transform.localPosition;
-            GameObject obj = Instantiate(m_elPrefab) as GameObject;
+            GameObject obj = Instantiate(m_elPrefab);
             elR = obj.GetComponent<ElectricLine>();
             elR.SetData(transform.localPosition, pos);
             elR.transform.SetParent(m_matrix.m_stage.m_elctricLineBoard.transform, false);

@@ -24,7 +24,7 @@ public class ObjectLoadCache {
 	}
 
 	public static GameObject InstantiateObj(string key, string name, float x, float y, float z) {
-        GameObject temp = MonoBehaviour.Instantiate(_cache[key], new Vector3(x, y, z), Quaternion.identity) as GameObject;
+        GameObject temp = MonoBehaviour.Instantiate(_cache[key], new Vector3(x, y, z), Quaternion.identity);
         temp.name = name;
 
         return temp;
@@ -38,6 +38,6 @@ public class ObjectLoadCache {
     /// Keeps Unity's default clone name and the prefab's own position.
     /// </summary>
     public static GameObject InstantiateObj(string key) {
-        return MonoBehaviour.Instantiate(_cache[key]) as GameObject;
+        return MonoBehaviour.Instantiate(_cache[key]);
     }
 }

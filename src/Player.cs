@@ -295,7 +295,7 @@ public class Player : MonoBehaviour {
 
 	// 폭탄 아이템.
 	public void MakeBomb() {
-		GameObject obj = (GameObject)Instantiate (m_bombPrefeb);
+		GameObject obj = Instantiate (m_bombPrefeb);
 		Bomb bomb = obj.GetComponent<Bomb> ();
 		bomb.SetBomb (m_stage, m_matrix, m_matrixPoint);
 		obj.transform.SetParent (m_stage.m_mineBoard.transform, false);
@@ -308,7 +308,7 @@ public class Player : MonoBehaviour {
 		// The mine count is the base count plus the ghost's mine bonus; for example, 3 + 2 gives 5
 		// mines.
 		for(int i = 0; i < AppData.MINE_MAKE_COUNT + m_itemplus_Mine; i++) {
-			GameObject obj = (GameObject)Instantiate (m_minePrefeb);
+			GameObject obj = Instantiate (m_minePrefeb);
 			Mine bomb = obj.GetComponent<Mine> ();
 			bomb.SetMaine (m_stage, m_matrix, m_matrixPoint);
 			obj.transform.SetParent (m_stage.m_mineBoard.transform, false);

@@ -12,7 +12,7 @@ public class Saw : MonoBehaviour {
 	void Start () {
 		// The duration is the item-5 base duration plus the ghost's saw bonus, in seconds.
 		int dur = m_appData.GetItemType (5).m_dur + m_itemPlus;
-		Invoke ("Stop", (float)dur);
+		Invoke ("Stop", dur);
 	}
 
 	int m_itemPlus;

@@ -41,7 +41,7 @@ public class ShopPanel : MonoBehaviour {
 		m_gemLayout.spacing = 70;
 		for (int i = 0; i < gemCount; i++) {
 			GemCell gc = (GemCell)arr [i];
-			GameObject obj = (GameObject)Instantiate(m_gemCellPrefab);
+			GameObject obj = Instantiate(m_gemCellPrefab);
 			TopGemCell mg = obj.GetComponent<TopGemCell> ();
 			mg.SetGemCellData (gc);
 			mg.m_method = BuyItem;
@@ -54,7 +54,7 @@ public class ShopPanel : MonoBehaviour {
 
 		for (int i = 0; i < arr.Count; i++) {
 			GhostCell gc = (GhostCell)arr [i];
-			GameObject obj = (GameObject)Instantiate(m_ghostCellPrefab);
+			GameObject obj = Instantiate(m_ghostCellPrefab);
 			GhostBuyCell mg = obj.GetComponent<GhostBuyCell> ();
 			// Each cell gets this panel so it can call back into it.
 			mg.SetGemCellData (gc, this.GetComponent<ShopPanel>());

@@ -385,7 +385,7 @@ public class Stage : MonoBehaviour {
 
 	// 버전
 	private void SetVer () {
-		string version = Application.version.ToString ();
+		string version = Application.version;
 		m_verText.text = "Ver."+version;
 	}
 

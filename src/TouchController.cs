@@ -21,7 +21,7 @@ public class TouchController : MonoBehaviour, IPointerDownHandler, IPointerUpHan
     void Awake()
 	{
         m_appData = Singleton<AppData>.Instance;
-        Vector2 _currentScreenResolution = new Vector2((float)Screen.width, (float)Screen.height);
+        Vector2 _currentScreenResolution = new Vector2(Screen.width, Screen.height);
 		minSwipeDist = Mathf.Max(_currentScreenResolution.x, _currentScreenResolution.y) / 14;
         minSwipeDist = AppData.SWAPE_DIS;
 
@@ -40,7 +40,7 @@ public class TouchController : MonoBehaviour, IPointerDownHandler, IPointerUpHan
         {
             return;
         }
-        Vector2 _onTouchDownPointInMMWorld = (Vector2)Camera.main.ScreenToWorldPoint(Input.mousePosition);
+        Vector2 _onTouchDownPointInMMWorld = Camera.main.ScreenToWorldPoint(Input.mousePosition);
         touchDownPos = _onTouchDownPointInMMWorld;
         swiped = false;
     }
@@ -62,7 +62,7 @@ public class TouchController : MonoBehaviour, IPointerDownHandler, IPointerUpHan
 
     public void OnPointerUp(PointerEventData eventData)
     {
-        Vector2 _onTouchUpPointInMMWorld = (Vector2)Camera.main.ScreenToWorldPoint(Input.mousePosition);
+        Vector2 _onTouchUpPointInMMWorld = Camera.main.ScreenToWorldPoint(Input.mousePosition);
         Vector2 currentPoint = _onTouchUpPointInMMWorld;
 
         bool swiped = checkSwipe(touchDownPos, currentPoint);
