@@ -569,37 +569,24 @@ public class AppData : Singleton<AppData> {
 		{
 			GhostCell cell = (GhostCell)(m_buyItemArr[i]);
 
-			int index = cell.m_index;
-			string name = cell.m_name;
-			int gem = cell.m_gem;
-			int buy = cell.m_buy;
-			string type = cell.m_type;
-			string skill = cell.m_skill;
-			int point = cell.m_point;
-			int parts = cell.m_parts;
-			int first = cell.m_first;
-			int use = cell.m_use;
-			string img = cell.m_img;
-
-
 			tempString += "{";
-			tempString += "\"index\":" + index + ",";
-			tempString += "\"name\":" + "\"" + name + "\",";
-			tempString += "\"gem\":" + gem + ",";
-			tempString += "\"buy\":" + buy + ",";
-			tempString += "\"type\":" + "\"" + type + "\",";
-			tempString += "\"skill\":" + "\"" + skill + "\",";
-			tempString += "\"point\":" + point + ",";
-			tempString += "\"point\":" + point + ",";
-			tempString += "\"first\":" + first + ",";
-			tempString += "\"use\":" + use + ",";
-			tempString += "\"img\":" + "\"" + img + "\",";
+			tempString += "\"index\":" + cell.m_index + ",";
+			tempString += "\"name\":" + "\"" + cell.m_name + "\",";
+			tempString += "\"gem\":" + cell.m_gem + ",";
+			tempString += "\"buy\":" + cell.m_buy + ",";
+			tempString += "\"type\":" + "\"" + cell.m_type + "\",";
+			tempString += "\"skill\":" + "\"" + cell.m_skill + "\",";
+			tempString += "\"point\":" + cell.m_point + ",";
+			tempString += "\"point\":" + cell.m_point + ",";
+			tempString += "\"first\":" + cell.m_first + ",";
+			tempString += "\"use\":" + cell.m_use + ",";
+			tempString += "\"img\":" + "\"" + cell.m_img + "\",";
 			if ( i == m_buyItemArr.Count - 1)
             {
-				tempString += "\"parts\":" + parts + "}";
+				tempString += "\"parts\":" + cell.m_parts + "}";
 			}
 			else { 
-				tempString += "\"parts\":" + parts + "},";
+				tempString += "\"parts\":" + cell.m_parts + "},";
 			}
 		}
 
@@ -868,8 +855,7 @@ public class AppData : Singleton<AppData> {
 			rtans.transform.position = Vector2.zero;
 			rtans.SetParent(trans, false);
 
-			NormalPopup pop = popup.GetComponentInChildren<NormalPopup>();
-			sbPopup = pop;
+			sbPopup = popup.GetComponentInChildren<NormalPopup>();
 		}
 		return sbPopup;
 	}

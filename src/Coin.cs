@@ -34,8 +34,7 @@ public class Coin : MonoBehaviour {
 	}
 
 	private void SetItem() {
-		ItemType _getItemType = new ItemType(-1, "Coin", 5, 10 , 10, 0);
-		m_itemType = _getItemType;
+		m_itemType = new ItemType(-1, "Coin", 5, 10 , 10, 0);
 	}
 
 	/// <summary>
@@ -80,7 +79,6 @@ public class Coin : MonoBehaviour {
 		Color color = m_typeObj.color;
 
 		while(true) {
-			float sc = this.transform.localScale.x;
 			this.transform.localScale = Vector3.Lerp(this.transform.localScale, toSc , 18.0f * Time.deltaTime);
 			float dis = Vector3.Distance(this.transform.localScale, toSc);
 			if(dis <= 0.1f ) {

@@ -73,8 +73,7 @@ public class Destination : MonoBehaviour {
 		// throws.
 		int _rndNum = Random.Range(0,_sameScoreArr.Count);
 
-		ItemType _getItemType = (ItemType) _sameScoreArr[_rndNum];
-		m_itemType = _getItemType;
+		m_itemType = (ItemType) _sameScoreArr[_rndNum];
 		
 		SetItem();
 	}
@@ -228,7 +227,6 @@ public class Destination : MonoBehaviour {
 		Color color = m_typeObj.color;
 
 		while(true) {
-			float sc = this.transform.localScale.x;
 			this.transform.localScale = Vector3.Lerp(this.transform.localScale, toSc , 18.0f * Time.deltaTime);
 			float dis = Vector3.Distance(this.transform.localScale, toSc);
 			if(dis <= 0.1f ) {

@@ -33,7 +33,6 @@ public class Logo : MonoBehaviour {
     {
                 
         string country = Application.systemLanguage.ToString();
-        string txtString = null;
         // Compares the enum name of the system language; only "Korean" gets logo 0, every other
         // language gets logo 1.
         if (country.Equals("Korean"))

@@ -82,7 +82,6 @@ public class Matrix : MonoBehaviour
 
     void GetMatrixPoint(int x,int y,int dir)
     {
-        MatrixPoint matrixPointRet = null;
         for (int i = 0; i < m_matrixArr.Count; i++)
         {
             MatrixPoint matrixPoint = m_matrixArr[i];
@@ -107,7 +106,6 @@ public class Matrix : MonoBehaviour
 
     void GetMatrixShowPoint(int x, int y, int dir)
     {
-        MatrixPoint matrixPointRet = null;
         for (int i = 0; i < m_matrixArr.Count; i++)
         {
             MatrixPoint matrixPoint = m_matrixArr[i];
@@ -232,9 +230,7 @@ public class Matrix : MonoBehaviour
 
     bool IsShow()
     {
-        bool ret = true;
-         
-        return ret;
+        return true;
     }
 
     public MatrixPoint GetMatrixCenter()

@@ -121,22 +121,16 @@ public class Player : MonoBehaviour {
 			return;
 		}
 
-		int tx = m_indexX;
-		int ty = m_indexY;
-
-		float xx = x;
-		float yy = y;
-
 		// 대각선으로 올라가면 부자연스러우므로 강제 방향 보정.
-		float roundX = Mathf.RoundToInt(xx);
-		float roundY = Mathf.RoundToInt(yy);
+		float roundX = Mathf.RoundToInt(x);
+		float roundY = Mathf.RoundToInt(y);
 
 		// A diagonal swipe keeps only its larger axis: (0.8, 0.6) rounds to (1, 1) and becomes (1,
 		// 0). Equal axes cancel the move.
 		if((roundX == 1 && roundY == 1) || (roundX == -1 && roundY == 1) || (roundX == -1 && roundY == -1) || (roundX == 1 && roundY == -1)) {
-			if(Mathf.Abs(xx) > Mathf.Abs(yy)) {
+			if(Mathf.Abs(x) > Mathf.Abs(y)) {
 				roundY = 0;
-			} else if(Mathf.Abs(xx) < Mathf.Abs(yy)) {
+			} else if(Mathf.Abs(x) < Mathf.Abs(y)) {
 				roundX = 0;
 			} else {
 				roundY = 0;
@@ -147,10 +141,10 @@ public class Player : MonoBehaviour {
 		t_h = (int)roundX;
 		t_v = (int)roundY;
 
-		int targetX = tx + Mathf.RoundToInt(roundX);
+		int targetX = m_indexX + Mathf.RoundToInt(roundX);
 		// Grid Y grows downward while input Y grows upward, so an upward swipe lowers the row
 		// index.
-		int targetY = ty - Mathf.RoundToInt(roundY);
+		int targetY = m_indexY - Mathf.RoundToInt(roundY);
 		MatrixPoint mp = m_matrix.GetMatrixRoadPoint (targetX, targetY);
 
 		// A null point means the target cell is not a road, so the player stays put.

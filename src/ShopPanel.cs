@@ -35,9 +35,8 @@ public class ShopPanel : MonoBehaviour {
 	private void MakeGemList() {
 		ArrayList arr = m_appData.m_dataDic ["SHOP_GEM"];
 
-		int gemCount = 0;
 		// The last SHOP_GEM entry is left out of the top list.
-		gemCount = arr.Count - 1;
+		int gemCount = arr.Count - 1;
 		m_gemLayout.spacing = 70;
 		for (int i = 0; i < gemCount; i++) {
 			GemCell gc = (GemCell)arr [i];

@@ -395,7 +395,6 @@ public class Stage : MonoBehaviour {
     this.StopBgm();
 
     // 젬
-    int nGem = m_appData.GetGem ();
     this.UpdateGem ();
     this.UpdateSumGem ();
 

@@ -40,8 +40,7 @@ public class TouchController : MonoBehaviour, IPointerDownHandler, IPointerUpHan
         {
             return;
         }
-        Vector2 _onTouchDownPointInMMWorld = Camera.main.ScreenToWorldPoint(Input.mousePosition);
-        touchDownPos = _onTouchDownPointInMMWorld;
+        touchDownPos = Camera.main.ScreenToWorldPoint(Input.mousePosition);
         swiped = false;
     }
 
@@ -62,8 +61,7 @@ public class TouchController : MonoBehaviour, IPointerDownHandler, IPointerUpHan
 
     public void OnPointerUp(PointerEventData eventData)
     {
-        Vector2 _onTouchUpPointInMMWorld = Camera.main.ScreenToWorldPoint(Input.mousePosition);
-        Vector2 currentPoint = _onTouchUpPointInMMWorld;
+        Vector2 currentPoint = Camera.main.ScreenToWorldPoint(Input.mousePosition);
 
         bool swiped = checkSwipe(touchDownPos, currentPoint);
 
