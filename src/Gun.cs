@@ -41,7 +41,7 @@ public class Gun : MonoBehaviour {
         m_itemPlus = itemPlus;
         // Activating the parent triggers OnEnable and Start here, so m_itemPlus must be set before
         // this line.
-        base.gameObject.transform.parent.gameObject.SetActive(true);
+        gameObject.transform.parent.gameObject.SetActive(true);
     }   
 
     IEnumerator StartBullet()
@@ -61,7 +61,7 @@ public class Gun : MonoBehaviour {
 		Bullet bulletScript = bulletObj.GetComponent<Bullet>();
         // The bullet's type comes from this GameObject's name, so renaming the object changes the
         // bullet.
-        bulletScript.SetBulletType(base.name);
+        bulletScript.SetBulletType(name);
         
         // The world position is set before reparenting with worldPositionStays false, so it is
         // then read as a local position under the item board.
@@ -72,7 +72,7 @@ public class Gun : MonoBehaviour {
 	void StopMakeBullet()
 	{
 		StopCoroutine(m_bulletCoroutine);
-        base.transform.parent.gameObject.SetActive(false);
+        transform.parent.gameObject.SetActive(false);
 	}
 
     void OnEnable()
