@@ -12,7 +12,7 @@ using UnityEngine.UI;
 /// survives scene loads because Awake calls DontDestroyOnLoad.
 /// </summary>
 public class AppData : Singleton<AppData> {
-	public static int SQARE_MIN_COUNT = 5;
+	public static int SQUARE_MIN_COUNT = 5;
 	public static float START_POINT = 0.5f;
 	public static float PLAYER_SPEED = 4.0f;
 	public static int MOVE_SCORE_PLUS = 1;
@@ -58,9 +58,9 @@ public class AppData : Singleton<AppData> {
 	public static int MAP_CHANGE_BLOCK = 35;
 	public static int MAP_CHANGE_BLOCK1 = 40;
 	public static int MAP_CHANGE_TIME = 15;
-	public static float MAP_LINE_DISAPPER_TIME = 3f;
+	public static float MAP_LINE_DISAPPEAR_TIME = 3f;
 	public static int ADS_BONUS_MAX = 9;
-	public static float SWAPE_DIS = 0.5f;
+	public static float SWIPE_DIS = 0.5f;
 	public static int APP_RATE = 5;
 	public static float TAIL_GAP = 0.03f;
 	public static int ADMOB_COUNT = 3;
@@ -478,7 +478,7 @@ public class AppData : Singleton<AppData> {
 		SetMyData();
 
 		// The column count must be set before SetScale, which divides by it.
-		m_squareCountX = SQARE_MIN_COUNT;
+		m_squareCountX = SQUARE_MIN_COUNT;
 		SetScale();
 
 	}

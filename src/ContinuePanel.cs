@@ -27,9 +27,9 @@ public class ContinuePanel : MonoBehaviour {
 	/// </summary>
 	private void ContinueUpdateScore() {
 		m_continueScoreText.text = m_appData.GetScore().ToString();
-		string m_num1 = m_appData.GetGem().ToString();
-		string m_num2 = m_appData.GetEarnGem().ToString();
-		m_continueScoreGemText.text = "<color=#FFFFFFFF>" +  m_num1 +  "</color><color=#FFD54EFF>" +  " + " +  m_num2 +  "</color>";
+		string gem = m_appData.GetGem().ToString();
+		string earnGem = m_appData.GetEarnGem().ToString();
+		m_continueScoreGemText.text = "<color=#FFFFFFFF>" +  gem +  "</color><color=#FFD54EFF>" +  " + " +  earnGem +  "</color>";
 
 		m_coin.text = AppData.GEM_CONTINUE.ToString();
 	}

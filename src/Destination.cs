@@ -47,7 +47,7 @@ public class Destination : MonoBehaviour {
 
 	/// <summary>
 	/// Draws 0 to 99. Values up to ITEM_GEM_PERCENT inclusive give only the gem, so a setting of 10
-	/// means 11 chances in 100. Otherwise every item whose m_apper is at or below the score is a
+	/// means 11 chances in 100. Otherwise every item whose m_appear is at or below the score is a
 	/// candidate, the gem included, each with equal odds.
 	/// </summary>
 	private void SetItemType(){
@@ -63,7 +63,7 @@ public class Destination : MonoBehaviour {
 					break;
 				}
 			} else {
-				if( _score >= _itemType.m_apper) {
+				if( _score >= _itemType.m_appear) {
 					_sameScoreArr.Add(_itemType);
 				}
 			}			

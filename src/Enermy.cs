@@ -121,11 +121,11 @@ public class Enermy : MonoBehaviour
     {
         // Prefab index is kind - 1, so m_tailPrefabs needs one entry per kind, 1 to 4.
         GameObject obj = m_tailPrefabs[m_enermyType-1];
-        GameObject repairObj = GameObject.Instantiate(obj);
-        repairObj.transform.localPosition = pos;
-        repairObj.transform.SetParent(m_stage.m_lineBoard.transform, false);
+        GameObject lineObj = GameObject.Instantiate(obj);
+        lineObj.transform.localPosition = pos;
+        lineObj.transform.SetParent(m_stage.m_lineBoard.transform, false);
 
-        m_lineQueue.Add(repairObj);
+        m_lineQueue.Add(lineObj);
     }
 
     /// <summary>
@@ -162,7 +162,7 @@ public class Enermy : MonoBehaviour
     /// <summary>
     /// 모든 라인을 삭제합니다.
     /// </summary>
-    private void ClearLineNomal()
+    private void ClearLineNormal()
     {
         for (int i = m_lineQueue.Count -1; i>=0; i--)
         {
@@ -1250,7 +1250,7 @@ public class Enermy : MonoBehaviour
         // until the recorded road is used up.
         if (m_enermyType == 1)
         {
-            ClearLineNomal();
+            ClearLineNormal();
             SetEnermyState(0);
         }
         else if (m_enermyType == 2)
@@ -1261,7 +1261,7 @@ public class Enermy : MonoBehaviour
             }
             else
             {
-                ClearLineNomal();
+                ClearLineNormal();
                 SetEnermyState(0);
             }
         }

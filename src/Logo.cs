@@ -32,10 +32,10 @@ public class Logo : MonoBehaviour {
 	void Start () 
     {
                 
-        string country = Application.systemLanguage.ToString();
+        string language = Application.systemLanguage.ToString();
         // Compares the enum name of the system language; only "Korean" gets logo 0, every other
         // language gets logo 1.
-        if (country.Equals("Korean"))
+        if (language.Equals("Korean"))
         {
             GetComponent<Image>().sprite = m_logoArr[0];
 

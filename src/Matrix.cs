@@ -119,7 +119,7 @@ public class Matrix : MonoBehaviour
     }
 
     // 장애물 갔다가 되돌아 올때 쓰자
-    public MatrixPoint GetMatrixTargetPoint(Vector3 pPositon,int x,int y)
+    public MatrixPoint GetMatrixTargetPoint(Vector3 pPosition,int x,int y)
     {
         MatrixPoint matrixPointRet = null;
 
@@ -131,13 +131,13 @@ public class Matrix : MonoBehaviour
         MatrixPoint left = GetMatrixRoadPoint(x - 1, y);
 
         float retF = 0;
-        float topF = top == null ? float.MaxValue : Vector3.Distance(pPositon, top.transform.localPosition);
+        float topF = top == null ? float.MaxValue : Vector3.Distance(pPosition, top.transform.localPosition);
         retF = topF;
         matrixPointRet = top;
 
-        float rightF = right == null ? float.MaxValue : Vector3.Distance(pPositon, right.transform.localPosition);
-        float downF = down == null ? float.MaxValue : Vector3.Distance(pPositon, down.transform.localPosition);
-        float leftF = left == null ? float.MaxValue : Vector3.Distance(pPositon, left.transform.localPosition);
+        float rightF = right == null ? float.MaxValue : Vector3.Distance(pPosition, right.transform.localPosition);
+        float downF = down == null ? float.MaxValue : Vector3.Distance(pPosition, down.transform.localPosition);
+        float leftF = left == null ? float.MaxValue : Vector3.Distance(pPosition, left.transform.localPosition);
 
         // Each side is compared with the nearest so far; null when no side is there.
         if (retF > rightF)

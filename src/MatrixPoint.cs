@@ -58,12 +58,12 @@ public class MatrixPoint : MonoBehaviour
     private void FirstMakeLine()
     {
         // Edge points drop the line that would point off the grid; the right edge uses the fixed
-        // SQARE_MIN_COUNT while the bottom edge uses the stage's Y count.
+        // SQUARE_MIN_COUNT while the bottom edge uses the stage's Y count.
         if (m_indexX == 0)
         {
             m_leftLine.SetActive(false);
         }
-        else if (m_indexX == AppData.SQARE_MIN_COUNT - 1)
+        else if (m_indexX == AppData.SQUARE_MIN_COUNT - 1)
         {
             m_rightLine.SetActive(false);
         }
@@ -151,7 +151,7 @@ public class MatrixPoint : MonoBehaviour
     {
         if (!nbool)
         {
-            StartCoroutine(LineDisapperEffect());
+            StartCoroutine(LineDisappearEffect());
         }
         else
         {
@@ -204,7 +204,7 @@ public class MatrixPoint : MonoBehaviour
     /// Collapse sequence: blank this point, fit electric effects toward each neighbour, flash for
     /// 16 steps, then hide lines, point and anything nearby.
     /// </summary>
-    IEnumerator LineDisapperEffect()
+    IEnumerator LineDisappearEffect()
     {
         Singleton<SoundManager>.Instance.playOneShot("EFFECT", "eff_mapwarning"); 
         SpriteRenderer sr = GetComponent<SpriteRenderer>();
@@ -371,7 +371,7 @@ public class MatrixPoint : MonoBehaviour
             elR.Delete();
         }
 
-        CheckDisapperArea();
+        CheckDisappearArea();
         FirstMakePoint();
         Singleton<SoundManager>.Instance.playOneShot("EFFECT", "eff_map");
     }
@@ -392,7 +392,7 @@ public class MatrixPoint : MonoBehaviour
     /// The player dies if closer than one grid step less 0.1; otherwise enemies, the goal, mines
     /// and coins within a full step are handled instead.
     /// </summary>
-    private void CheckDisapperArea()
+    private void CheckDisappearArea()
     {
         Player player = m_matrix.m_stage.GetPlayer();
         Vector3 playerPos = player.gameObject.transform.localPosition;
@@ -406,7 +406,7 @@ public class MatrixPoint : MonoBehaviour
         }
         else
         {
-            CheckDisapperAreaEnermy();
+            CheckDisappearAreaEnermy();
         }
     }
 
@@ -418,7 +418,7 @@ public class MatrixPoint : MonoBehaviour
 
     }
 
-    private void CheckDisapperAreaEnermy()
+    private void CheckDisappearAreaEnermy()
     {
         // Enemies are only flagged to explode; the list itself is not changed here, so indices
         // stay valid.

@@ -23,11 +23,11 @@ public class Mine : MonoBehaviour
     // Use this for initialization
     void Start()
     {
-        SetToPositon();
+        SetToPosition();
         StartCoroutine(MineStart());
     }
 
-    public void SetMaine(Stage stage, Matrix matrix, MatrixPoint matrixPoint)
+    public void SetMine(Stage stage, Matrix matrix, MatrixPoint matrixPoint)
     {
         m_stage = stage;
         m_matrix = matrix;
@@ -40,7 +40,7 @@ public class Mine : MonoBehaviour
 
     }
 
-    private void SetToPositon()
+    private void SetToPosition()
     {
         int playerX = m_startMatrixPoint.m_indexX;
         int playerY = m_startMatrixPoint.m_indexY;

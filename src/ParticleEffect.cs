@@ -9,7 +9,7 @@ public class ParticleEffect : MonoBehaviour
 
     public GameObject[] m_particleArr;
     ParticleSystem m_particleSystem;
-    GameObject m_paticle;
+    GameObject m_particle;
     bool m_isUse;
 
     public float m_dur;
@@ -18,8 +18,8 @@ public class ParticleEffect : MonoBehaviour
     public void SetData(int type)
     {
         // type must be a valid index into m_particleArr.
-        m_paticle = m_particleArr[type];
-        m_particleSystem = m_paticle.GetComponent<ParticleSystem>();
+        m_particle = m_particleArr[type];
+        m_particleSystem = m_particle.GetComponent<ParticleSystem>();
         m_dur = m_particleSystem.duration;
     }
 
@@ -27,7 +27,7 @@ public class ParticleEffect : MonoBehaviour
     {
         m_particleSystem.Stop();
         m_isUse = false;
-        m_paticle.SetActive(false);
+        m_particle.SetActive(false);
     }
 
     public void Play(Vector3 position)
@@ -39,7 +39,7 @@ public class ParticleEffect : MonoBehaviour
         // Stop runs by name after m_dur seconds; calling Play again before then schedules a second
         // Stop.
         Invoke("Stop", m_dur);
-        m_paticle.SetActive(true);
+        m_particle.SetActive(true);
     }
 
 

@@ -43,7 +43,7 @@ public class Player : MonoBehaviour {
 
 	private AppData m_appData;
 
-	private Coroutine m_moveCoroutune;
+	private Coroutine m_moveCoroutine;
 
 	public int m_itemplus_Gun;
 	public int m_itemplus_Laser;
@@ -152,7 +152,7 @@ public class Player : MonoBehaviour {
 			PlayerToward (Mathf.RoundToInt(roundX), Mathf.RoundToInt(roundY));
 
 			if(this.gameObject != null) {
-				m_moveCoroutune = StartCoroutine (Move (mp));
+				m_moveCoroutine = StartCoroutine (Move (mp));
 			}
 		}
 	}
@@ -303,11 +303,11 @@ public class Player : MonoBehaviour {
 		// mines.
 		for(int i = 0; i < AppData.MINE_MAKE_COUNT + m_itemplus_Mine; i++) {
 			GameObject obj = Instantiate (m_minePrefeb);
-			Mine bomb = obj.GetComponent<Mine> ();
-			bomb.SetMaine (m_stage, m_matrix, m_matrixPoint);
+			Mine mine = obj.GetComponent<Mine> ();
+			mine.SetMine (m_stage, m_matrix, m_matrixPoint);
 			obj.transform.SetParent (m_stage.m_mineBoard.transform, false);
 
-			m_stage.m_itemGroundArr.Add (bomb);
+			m_stage.m_itemGroundArr.Add (mine);
 		}
 	}
 
@@ -335,8 +335,8 @@ public class Player : MonoBehaviour {
 	// 사라짐.
 	public void Delete() {
 		// The running move has to stop before Destroy, or it keeps writing to the transform.
-		if (m_moveCoroutune != null) {
-			StopCoroutine (m_moveCoroutune);
+		if (m_moveCoroutine != null) {
+			StopCoroutine (m_moveCoroutine);
 		}
 		Destroy (this.gameObject);
 	}

@@ -70,14 +70,14 @@ public class ResultPanel : MonoBehaviour {
 
 	public void SeeAds() {
 		if (Advertisement.IsReady()) {
-			NormalPopup p0 = m_appData.gamePopUp (m_stage.m_canvas.transform);
-			if (p0 != null) {
-				p0.setPopType ("MOVE CONTINUE?", NormalPopup.POP_8, GoSeeMove);
+			NormalPopup popUp = m_appData.gamePopUp (m_stage.m_canvas.transform);
+			if (popUp != null) {
+				popUp.setPopType ("MOVE CONTINUE?", NormalPopup.POP_8, GoSeeMovie);
 			}
 		} else {
-			NormalPopup p0 = m_appData.gamePopUp (m_stage.m_canvas.transform);
-			if (p0 != null) {
-				p0.setPopType ("ERROR", NormalPopup.POP_ERR, CloseAdPopUp);
+			NormalPopup popUp = m_appData.gamePopUp (m_stage.m_canvas.transform);
+			if (popUp != null) {
+				popUp.setPopType ("ERROR", NormalPopup.POP_ERR, CloseAdPopUp);
 			}
 		}
 	}
@@ -111,7 +111,7 @@ public class ResultPanel : MonoBehaviour {
 		}
 	}
 
-	private void GoSeeMove() {
+	private void GoSeeMovie() {
 		Advertisement.Show ("rewardedVideo", m_showOpt);
 	}
 

@@ -97,19 +97,19 @@ public class ShopPanel : MonoBehaviour {
 
 	public void DoGacha() {
 		SoundManager.Instance.playOneShot ("EFFECT", "eff_btn");
-		GameObject gameObject = GameObject.FindGameObjectWithTag ("CANVAS_MAIN");
+		GameObject canvas = GameObject.FindGameObjectWithTag ("CANVAS_MAIN");
 
 		// The draw is offered only when the gem total covers GACHA_GEM; otherwise a different
 		// popup is shown.
 		if (m_appData.GetGem () >= AppData.GACHA_GEM) {
-			NormalPopup p0 = m_appData.gamePopUp (gameObject.transform);
-			if (p0 != null) {
-				p0.setPopType (AppData.GACHA_GEM.ToString (), NormalPopup.POP_7, GachaItem);
+			NormalPopup popUp = m_appData.gamePopUp (canvas.transform);
+			if (popUp != null) {
+				popUp.setPopType (AppData.GACHA_GEM.ToString (), NormalPopup.POP_7, GachaItem);
 			}
 		} else {
-			NormalPopup p0 = m_appData.gamePopUp (gameObject.transform);
-			if (p0 != null) {
-				p0.setPopType (string.Empty, NormalPopup.POP_3, ClosePop);
+			NormalPopup popUp = m_appData.gamePopUp (canvas.transform);
+			if (popUp != null) {
+				popUp.setPopType (string.Empty, NormalPopup.POP_3, ClosePop);
 			}
 		}
 	}

@@ -25,7 +25,7 @@ public class Stage : MonoBehaviour {
   public List<Enermy> m_enermyArr = new List<Enermy>();
 
   // 적생성 최리
-  private Coroutine m_eneryMakeCoroutine;
+  private Coroutine m_enermyMakeCoroutine;
 
   // 지면 맵 변경
   private Coroutine m_mapChangeCoroutine;
@@ -320,7 +320,7 @@ public class Stage : MonoBehaviour {
     if (Advertisement.IsReady()) {
       NormalPopup popUp = m_appData.gamePopUp (m_canvas.transform);
       if (popUp != null) {
-        popUp.setPopType ("MOVE CONTINUE?", NormalPopup.POP_2, GoSeeMove);
+        popUp.setPopType ("MOVE CONTINUE?", NormalPopup.POP_2, GoSeeMovie);
       }
     } else {
       NormalPopup popUp = m_appData.gamePopUp (m_canvas.transform);
@@ -333,7 +333,7 @@ public class Stage : MonoBehaviour {
   private void CloseAdPopUp () {
   }
 
-  private void GoSeeMove () {
+  private void GoSeeMovie () {
     Advertisement.Show ("rewardedVideo", m_showOpt);
   }
 
@@ -344,7 +344,7 @@ public class Stage : MonoBehaviour {
     if (m_appData.GetGem () >= AppData.GEM_CONTINUE) {
       NormalPopup popUp = m_appData.gamePopUp (m_canvas.transform);
       if (popUp != null) {
-        popUp.setPopType (AppData.GEM_CONTINUE+"", NormalPopup.POP_0, UseCoin);
+        popUp.setPopType (AppData.GEM_CONTINUE+"", NormalPopup.POP_0, UseGem);
       }
     } else {
       NormalPopup popUp = m_appData.gamePopUp (m_canvas.transform);
@@ -362,7 +362,7 @@ public class Stage : MonoBehaviour {
   /// Spends GEM_CONTINUE gems; SetGem also saves the new balance to PlayerPrefs. The rest mirrors
   /// the ad continue.
   /// </summary>
-  private void UseCoin () {
+  private void UseGem () {
     // 잼 뺴기
     this.SetGem (-AppData.GEM_CONTINUE);
 
@@ -475,10 +475,10 @@ public class Stage : MonoBehaviour {
 
     // The coroutines and destination start only once per game. GameObjectReset sets them back to
     // null, so the next game starts them again while a continue does not.
-    if (m_eneryMakeCoroutine == null) {
+    if (m_enermyMakeCoroutine == null) {
       
       // 적 시작
-      m_eneryMakeCoroutine = StartCoroutine(Enermy ());
+      m_enermyMakeCoroutine = StartCoroutine(Enermy ());
 
       // 맵 시작
       m_mapChangeCoroutine = StartCoroutine (MapChange ());
@@ -615,8 +615,8 @@ public class Stage : MonoBehaviour {
   }
 
   // 게임 정지
-  private void GameStop (int dex) {
-    Time.timeScale = dex;
+  private void GameStop (int timeScale) {
+    Time.timeScale = timeScale;
   }
 
   // 게임 오버
@@ -673,12 +673,12 @@ public class Stage : MonoBehaviour {
     ElectricArrClear ();
 
     // 코루틴 멈추기
-    StopCoroutine (m_eneryMakeCoroutine);
+    StopCoroutine (m_enermyMakeCoroutine);
     StopCoroutine (m_mapChangeCoroutine);
     StopCoroutine (m_coinCoroutine);
 
     m_coinCoroutine = null;
-    m_eneryMakeCoroutine = null;
+    m_enermyMakeCoroutine = null;
     m_mapChangeCoroutine = null;
 
     // 맵 변경
@@ -863,7 +863,7 @@ public class Stage : MonoBehaviour {
   // 목적지 획득
   public void GetItem (Destination item) {
     // 점수
-    ItemApplay(item);
+    ItemApply(item);
 
     MakeDestination();
 
@@ -881,7 +881,7 @@ public class Stage : MonoBehaviour {
   }
 
   // 목적지 애플레이
-  private void ItemApplay (Destination des) {
+  private void ItemApply (Destination des) {
     ItemType type = des.m_itemType;
     // 점수 
     int score = type.m_score;

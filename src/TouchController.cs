@@ -23,7 +23,7 @@ public class TouchController : MonoBehaviour, IPointerDownHandler, IPointerUpHan
         m_appData = Singleton<AppData>.Instance;
         Vector2 _currentScreenResolution = new Vector2(Screen.width, Screen.height);
 		minSwipeDist = Mathf.Max(_currentScreenResolution.x, _currentScreenResolution.y) / 14;
-        minSwipeDist = AppData.SWAPE_DIS;
+        minSwipeDist = AppData.SWIPE_DIS;
 
 	}
 
