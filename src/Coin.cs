@@ -34,7 +34,7 @@ public class Coin : MonoBehaviour {
 	}
 
 	private void SetItem() {
-		m_itemType = new ItemType(-1, "Coin", 5, 10 , 10, 0);
+		m_itemType = new ItemType(-1, "Coin", 5, 10 , AppData.COIN_PLUS, 0);
 	}
 
 	/// <summary>
