@@ -199,8 +199,8 @@ public class Stage : MonoBehaviour {
 
     // 낱개
     List<ParticleEffect> myDeath = new List<ParticleEffect> ();
-    // The bound uses <=, so the pool holds ENERMY_TYPE_COUNT + 2 death effects; with 3 enemy types
-    // that is 5.
+    // The bound uses <=, so the pool holds ENERMY_TYPE_COUNT + 2 death effects; with 4 enemy types
+    // that is 6.
     for (int i = 0; i <= AppData.ENERMY_TYPE_COUNT+1; i++) {
       GameObject effect = Instantiate (m_effectPrefab);
       effect.transform.SetParent (m_effectBoard.transform, false);
