@@ -12,7 +12,7 @@ public class HelperTests {
 		return n;
 	}
 
-	// Job 23: gamePopUp's three forms, gamePopUpStack (its button runs the caller's action) and the progress circle open and close.
+	// gamePopUp's three forms, gamePopUpStack (its button runs the caller's action) and the progress circle open and close.
 	[Fact]
 	public void PopupHelpersOpenOnePopupAndCloseIt() {
 		Play.Boot();
@@ -52,7 +52,7 @@ public class HelperTests {
 		Play.NoErrors();
 	}
 
-	// Job 24: time and number texts, dice ranges, loadImage, OpCode messages and ObjectLoadCache.
+	// Time and number texts, dice ranges, loadImage, OpCode messages and ObjectLoadCache.
 	[Fact]
 	public void HelpersFormatRollLoadAndCache() {
 		Play.Boot();
@@ -87,7 +87,7 @@ public class HelperTests {
 		Play.NoErrors();
 	}
 
-	// Job 25: a joystick built by a caller gives clamped directions in play, resets on release, ignores input outside play.
+	// A joystick built by a caller gives clamped directions in play, resets on release, ignores input outside play.
 	[Fact]
 	public void JoysticGivesClampedDirectionsInPlayOnly() {
 		Play.Boot();
@@ -127,7 +127,7 @@ public class HelperTests {
 		return names;
 	}
 
-	// Job 26: the chosen ghost's frames cycle on its shop cell and on the player.
+	// The chosen ghost's frames cycle on its shop cell and on the player.
 	[Fact]
 	public void ChosenGhostAnimatesOnItsShopCellAndThePlayer() {
 		Play.Boot();
@@ -145,7 +145,7 @@ public class HelperTests {
 		Play.NoErrors();
 	}
 
-	// Job 27: the background shows one of the three images and rotates; border lines take the grid scale.
+	// The background shows one of the three images and rotates; border lines take the grid scale.
 	[Fact]
 	public void BackgroundRotatesARandomImageAndBorderLinesTakeTheGridScale() {
 		Play.Boot();

@@ -3,7 +3,7 @@ using UnityEngine.UI;
 using Xunit;
 
 public class LaunchTests {
-	// Job 1: the Intro scene picks the logo by language and loads the sounds, then the title shows.
+	// The Intro scene picks the logo by language and loads the sounds, then the title shows.
 	[Fact]
 	public void LaunchPicksTheLogoThenShowsTheTitleWithTheFirstGemsAndTheTutorial() {
 		Play.Boot(null, SystemLanguage.Korean, 1, 0);

@@ -8,7 +8,7 @@ using UnityEngine.Purchasing;
 using Xunit;
 
 public class MenuTests {
-	// Job 2: the tutorial closed comes back on the next launch; closed for good it stays away.
+	// The tutorial closed comes back on the next launch; closed for good it stays away.
 	[Fact]
 	public void TutorialClosedReturnsOnRelaunchUnlessClosedForGood() {
 		Play.Boot();
@@ -23,7 +23,7 @@ public class MenuTests {
 		Play.NoErrors();
 	}
 
-	// Job 12: the sound button turns the sound off (icons, group volumes, saved); a relaunch keeps it.
+	// The sound button turns the sound off (icons, group volumes, saved); a relaunch keeps it.
 	[Fact]
 	public void SoundOffChangesIconsAndVolumesAndIsKept() {
 		Play.Boot();
@@ -40,7 +40,7 @@ public class MenuTests {
 		Play.NoErrors();
 	}
 
-	// Job 13: the shop lists three packs and the ghosts; an owned ghost is selected (NEW goes, saved) and its skill scores in play.
+	// The shop lists three packs and the ghosts; an owned ghost is selected (NEW goes, saved) and its skill scores in play.
 	[Fact]
 	public void ShopListsPacksAndGhostsAndSelectsAnOwnedGhostWhoseSkillApplies() {
 		Play.Boot();
@@ -68,7 +68,7 @@ public class MenuTests {
 		Play.NoErrors();
 	}
 
-	// Job 14: a confirmed draw costs 50 gems, adds a part, counts the pull, shows the card; a surplus gives 10 back; short, a popup.
+	// A confirmed draw costs 50 gems, adds a part, counts the pull, shows the card; a surplus gives 10 back; short, a popup.
 	[Fact]
 	public void GachaDrawCostsGemsAddsAPartAndRefundsASurplus() {
 		Play.Boot();
@@ -104,7 +104,7 @@ public class MenuTests {
 		Play.NoErrors();
 	}
 
-	// Job 15: packs, no-ads and restore stay unpaid; approved, a pack adds its gems and no-ads is saved and hides the banner.
+	// Packs, no-ads and restore stay unpaid; approved, a pack adds its gems and no-ads is saved and hides the banner.
 	[Fact]
 	public void PurchasesStayUnpaidUnlessApproved() {
 		ResetStore();
@@ -138,7 +138,7 @@ public class MenuTests {
 		Play.NoErrors();
 	}
 
-	// Job 16: a game's results report the best score, and Ranking shows it.
+	// A game's results report the best score, and Ranking shows it.
 	[Fact]
 	public void RankingShowsTheBestScoreReportedAfterAGame() {
 		Play.Boot();
@@ -154,7 +154,7 @@ public class MenuTests {
 		Play.NoErrors();
 	}
 
-	// Job 17: the Facebook page opens in a web view with the sound off; the back key closes it and restores the sound.
+	// The Facebook page opens in a web view with the sound off; the back key closes it and restores the sound.
 	[Fact]
 	public void FacebookPageMutesTheSoundUntilBackClosesIt() {
 		Play.Boot();
@@ -169,7 +169,7 @@ public class MenuTests {
 		Play.NoErrors();
 	}
 
-	// Job 18: Share offers the store link built from the application identifier.
+	// Share offers the store link built from the application identifier.
 	[Fact]
 	public void ShareOffersTheStoreLink() {
 		Play.Boot();
@@ -179,7 +179,7 @@ public class MenuTests {
 		Play.NoErrors();
 	}
 
-	// Job 19: every 6th title visit shows the rate prompt: Later, Rate (store page, never again), NoRate (never again).
+	// Every 6th title visit shows the rate prompt: Later, Rate (store page, never again), NoRate (never again).
 	[Fact]
 	public void RatePromptShowsOnEverySixthTitleVisit() {
 		Play.Boot();
@@ -213,7 +213,7 @@ public class MenuTests {
 		Play.NoErrors();
 	}
 
-	// Job 20: back on the title opens the exit popup; ExitNo closes it; ExitYes ends the program at once.
+	// Back on the title opens the exit popup; ExitNo closes it; ExitYes ends the program at once.
 	[Fact]
 	public void BackOnTheTitleOffersExitAndYesEndsTheProgram() {
 		Play.Boot();
@@ -238,7 +238,7 @@ public class MenuTests {
 		}
 	}
 
-	// Job 21: a title banner hidden in play; an interstitial after more than 3 play starts; no banner or NoAds once bought.
+	// A title banner hidden in play; an interstitial after more than 3 play starts; no banner or NoAds once bought.
 	[Fact]
 	public void AdsShowABannerOnTheTitleAndAnInterstitialAfterFourPlayStarts() {
 		Play.Boot();
@@ -267,7 +267,7 @@ public class MenuTests {
 		Play.NoErrors();
 	}
 
-	// Job 22: gems (the first 250 too, granted once), best score, sound, tutorial, ghosts and counters survive relaunches.
+	// Gems (the first 250 too, granted once), best score, sound, tutorial, ghosts and counters survive relaunches.
 	[Fact]
 	public void GemsScoreSoundTutorialGhostsAndCountersSurviveRelaunches() {
 		Play.Boot();

@@ -46,7 +46,7 @@ public class PlayTests {
 
 	static bool Near(Vector3 a, Vector3 b) { return Vector3.Distance(a, b) < 0.01f; }
 
-	// Job 3: a game starts on the 5x8 board with the player on a free point, the item apart, score 0.
+	// A game starts on the 5x8 board with the player on a free point, the item apart, score 0.
 	[Fact]
 	public void StartShowsTheBoardThePlayerOnAPointAndTheItem() {
 		Play.Boot();
@@ -69,7 +69,7 @@ public class PlayTests {
 		Play.NoErrors();
 	}
 
-	// Job 4: a swipe moves one point along a road (+1); toward the edge or a hidden point it does nothing.
+	// A swipe moves one point along a road (+1); toward the edge or a hidden point it does nothing.
 	[Fact]
 	public void SwipeMovesAlongRoadsOnly() {
 		Play.Boot();
@@ -93,7 +93,7 @@ public class PlayTests {
 		Play.NoErrors();
 	}
 
-	// Job 5: enemies come every 3 s up to the cap with an appear effect, move with trails, and kill on touch.
+	// Enemies come every 3 s up to the cap with an appear effect, move with trails, and kill on touch.
 	[Fact]
 	public void EnemiesAppearMoveWithTrailsAndKillThePlayer() {
 		Play.Boot();
@@ -125,7 +125,7 @@ public class PlayTests {
 		Play.NoErrors();
 	}
 
-	// Job 6: the item scores and gives its effect (gem: earned gems; gun: bullets until it ends), a new one appears.
+	// The item scores and gives its effect (gem: earned gems; gun: bullets until it ends), a new one appears.
 	[Fact]
 	public void TakingItemsScoresThemAndGivesTheirEffect() {
 		Play.Boot();
@@ -203,7 +203,7 @@ public class PlayTests {
 		Play.NoErrors();
 	}
 
-	// Job 7: a coin appears every 5 s in play and scores 10 when taken.
+	// A coin appears every 5 s in play and scores 10 when taken.
 	[Fact]
 	public void CoinsAppearEveryFiveSecondsAndScoreTen() {
 		Play.Boot();
@@ -238,7 +238,7 @@ public class PlayTests {
 		Play.NoErrors();
 	}
 
-	// Job 8: from score 450 a point flashes with electric lines, then hides and kills the player on it.
+	// From score 450 a point flashes with electric lines, then hides and kills the player on it.
 	[Fact]
 	public void MapChangeHidesAFlashingPointAndHitsThePlayerOnIt() {
 		Play.Boot();
@@ -280,7 +280,7 @@ public class PlayTests {
 		Play.NoErrors();
 	}
 
-	// Job 9: after a death, continue for 50 gems with a saw; a second death goes to the results.
+	// After a death, continue for 50 gems with a saw; a second death goes to the results.
 	[Fact]
 	public void GemContinueBringsThePlayerBackOnceThenResults() {
 		Play.Boot();
@@ -331,7 +331,7 @@ public class PlayTests {
 		Play.NoErrors();
 	}
 
-	// Job 10: the results show and save the best score, the ad bonus (a skipped ad gives none) multiplies the earned gems, closing banks them.
+	// The results show and save the best score, the ad bonus (a skipped ad gives none) multiplies the earned gems, closing banks them.
 	[Fact]
 	public void ResultsSaveTheBestScoreAndTheBonusMultipliesEarnedGems() {
 		Play.Boot();
@@ -412,7 +412,7 @@ public class PlayTests {
 		Play.NoErrors();
 	}
 
-	// Job 11: pause stops time, resume and the back key; leaving from pause returns to the title without the earned gems.
+	// Pause stops time, resume and the back key; leaving from pause returns to the title without the earned gems.
 	// The confirmation covers the pause panel, and the title covers the HUD's Pause.
 	[Fact]
 	public void PauseResumeBackKeyAndLeavingLosesEarnedGems() {
